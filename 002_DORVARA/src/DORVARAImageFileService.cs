@@ -1,0 +1,91 @@
+using UnityEngine;
+using System;
+using System.IO;
+using DORVARA;
+using DORVARA.AdSDK;
+
+	/// <summary>
+	/// Image file service.
+	/// </summary>
+
+	public class DORVARAImageFileService
+	{
+
+		// construction 
+		public DORVARAImageFileService ()
+		{
+
+		}
+
+	
+		/// <summary>
+		/// Images are stored in the same directory as the cache JSON file.
+		/// </summary>
+		private static string SetFilePath (string fileName)
+		{
+			return System.IO.Path.Combine (AdSdkUtil.CacheFilePath, fileName);
+		}
+		/// <summary>
+		/// Creates the UR limage.
+		/// </summary>
+		/// <returns>The UR limage.</returns>
+		/// <param name="url">URL.</param>
+		public static void CreateURLImage (string url, string imageName, Action<HttpResponse> successAction, Action<string> failAction)
+		{
+			HttpService www = new HttpService ();
+			www.Request (url, null, "GET", (HttpResponse response) => {
+				try {
+					if (response.Data != null) {
+						// The result of createImgFile is not checked, so successAction runs even
+						// when a file with that name already existed and nothing was written.
+						DORVARAFile.createImgFile ( SetFilePath ( imageName), response.Data);
+						WellaDex.Log (" AD SDK - image write success ");
+						successAction (response);
+					} else {
+						WellaDex.LogWarning ("Loading Image From Remote Error!");
+						WellaDex.LogError (" AD SDK - The url to access failure, there is no image data ");
+					}
+				
+				} catch (NullReferenceException e) {
+					WellaDex.LogError (" AD SDK - Picture write failure . systemError : " + e.Message);
+				}
+				
+			}, (string msg, Exception ex) => {
+				failAction (msg); 
+				WellaDex.LogError (" AD SDK - image write failure ");
+				return;
+			}, timeOut: 10); 
+		}
+		
+		/// <summary>
+		/// Deletes the ad image.
+		/// </summary>
+		/// <param name="imageName">Image name.</param>
+		public static void DeleteAdImage (string imageName)
+		{ 
+			DORVARAFile.deleteImgFile (SetFilePath (imageName));
+		}
+		/// <summary>
+		/// Reads the image.
+		/// </summary>
+		/// <returns>The image.</returns>
+		/// <param name="name">Name.</param>
+		public static Texture2D ReadImage (string name)
+		{
+
+			WellaDex.Log (" AD SDK Load Big Ad Image name = " + name);
+			// 500x500 is only the starting size; LoadImage resizes the texture to the decoded
+			// image. ReadAllBytes throws if the file is missing, so check imgExists first.
+			Texture2D texture2d = new Texture2D (500, 500);
+			var filePath = SetFilePath (name);
+			byte[] readBinary = System.IO.File.ReadAllBytes (filePath);
+			texture2d.LoadImage (readBinary);
+			return texture2d;
+		}
+		public static bool imgExists (string fileName)
+		{
+			var filePath = SetFilePath (fileName);
+			return DORVARAFile.FileExists (filePath);
+		}
+	
+	}
