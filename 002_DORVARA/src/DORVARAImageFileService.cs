@@ -54,7 +54,7 @@ using DORVARA.AdSDK;
 				failAction (msg); 
 				WellaDex.LogError (" AD SDK - image write failure ");
 				return;
-			}, timeOut: 10); 
+			}, timeoutSeconds: 10); 
 		}
 		
 		/// <summary>

@@ -351,11 +351,11 @@ public class ShowSuccessPanelController : MonoBehaviour {
 			
 			DORVARA.WeiXinService.SendMessageToCircle(
 				title: shareStr,
-				thumbImage: DORVARA.Config.shareInstance.Icon,
-				jumbDescription: string.Empty,
-				jumbGDID: string.Empty,
-				jumbURL: DORVARA.DORVARAUtils.MakeURLByParams(ProjectConfig.JumpShareLink, param),
-				success: () => {
+				imagePath: DORVARA.Config.shareInstance.Icon,
+				text: string.Empty,
+				level: string.Empty,
+				url: DORVARA.DORVARAUtils.MakeURLByParams(ProjectConfig.JumpShareLink, param),
+				successAction: () => {
 					// The list is cleared before the check, so the banner that follows shows only
 					// achievements this share completes.
 					ChapterManager.GetInstance().currentFinishedAchieveList.Clear();
@@ -372,7 +372,7 @@ public class ShowSuccessPanelController : MonoBehaviour {
 						NGUITools.PlaySound(achieveSound);
 					}, 1.2f);
 					GlobalGameManager.Instance.WeiXinShare ();
-				}
+				}, failAction: null
 			);
 		}
 

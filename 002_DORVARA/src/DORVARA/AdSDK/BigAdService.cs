@@ -98,7 +98,7 @@ namespace DORVARA.AdSDK
 					failAction(AdSdkUtil.EncryptToBase64 (msg,_adsSDKInfo.EncryptKey));
 				}
 				return;
-			},timeOut:10); // Resource request  Download time limit  （10s）
+			},timeoutSeconds:10); // Resource request  Download time limit  （10s）
 		}
 
 		/// <summary>

@@ -1,0 +1,12 @@
+// Stand-in for NGUI (the UI plug-in), written from its callers in the game's sources:
+// changes the object's local scale from `from` to `to`.
+using UnityEngine;
+
+public class TweenScale : UITweener {
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
+
+	protected override void OnUpdate(float factor, bool isFinished) {
+		transform.localScale = from * (1f - factor) + to * factor;
+	}
+}
