@@ -767,6 +767,7 @@ public class GameLogicManager : MonoBehaviour {
 	/// once.
 	/// </summary>
 	private void ShowGameOver() {
+		isGameOver = true;
         if (bonusPanelController.isShowing) {
             bonusPanelController.CloseImmediately();
         }

@@ -299,9 +299,8 @@ public class GlobalGameManager : MonoBehaviour
         set
         {
             _weiXinShareTimeForEveryday = value;
-            // Written to UserDefault, but LoadPlayerData reads this key from ObscuredUserDefault.
-            UserDefault.SetString(KEY_WEIXIN_SHARE_TIME, _weiXinShareTimeForEveryday);
-            UserDefault.Synchronize();
+            ObscuredUserDefault.SetString(KEY_WEIXIN_SHARE_TIME, _weiXinShareTimeForEveryday);
+            ObscuredUserDefault.Synchronize();
         }
     }
 
@@ -434,9 +433,6 @@ public class GlobalGameManager : MonoBehaviour
         CheckInitPillForFirstGame();
 	}
 
-	/// <summary>
-	/// Writes to ObscuredUserDefault but only calls UserDefault.Synchronize.
-	/// </summary>
 	public void SavePlayerData()
 	{
         ObscuredUserDefault.SetLong(KEY_PREV_POWER_CPU_TIME_CHACHE, _prevPowerCacheCPUTime);
@@ -448,24 +444,20 @@ public class GlobalGameManager : MonoBehaviour
 
         ObscuredUserDefault.SetInt(KEY_USER_POWER_CHACHE, _userPower);
         ObscuredUserDefault.SetLong(KEY_WX_FIRST_SHARE_TIME, _weiXinTheFirstShareTime);
-		UserDefault.Synchronize();
+		ObscuredUserDefault.Synchronize();
 	}
 
-    /// <summary>
-    /// Writes to UserDefault, while LoadPlayerData reads these keys from ObscuredUserDefault.
-    /// </summary>
     public void SaveTempPowerTime()
     {
-        UserDefault.SetLong(KEY_PREV_TEMP_POWER_TIME_FOR_CUP, _prevTempPowerCacheCPUTime);
-        UserDefault.SetLong(KEY_PREV_TEMP_POWER_TIME_FOR_SYSTEM, _prevTempPowerCacheSystemTime);
-        UserDefault.Synchronize();
+        ObscuredUserDefault.SetLong(KEY_PREV_TEMP_POWER_TIME_FOR_CUP, _prevTempPowerCacheCPUTime);
+        ObscuredUserDefault.SetLong(KEY_PREV_TEMP_POWER_TIME_FOR_SYSTEM, _prevTempPowerCacheSystemTime);
+        ObscuredUserDefault.Synchronize();
     }
 
     public void SaveUserPower()
     {
-        // Written to UserDefault, but LoadPlayerData reads stamina from ObscuredUserDefault.
-        UserDefault.SetInt(KEY_USER_POWER_CHACHE, _userPower);
-        UserDefault.Synchronize();
+        ObscuredUserDefault.SetInt(KEY_USER_POWER_CHACHE, _userPower);
+        ObscuredUserDefault.Synchronize();
     }
 
     /// <summary>

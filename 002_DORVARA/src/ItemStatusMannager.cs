@@ -244,10 +244,10 @@ public class ItemStatusMannager
     /// </summary>
     public bool CheckBuyStatus(string itemId)
     {
-        // Any positive value counts as bought: 1 for items with no time limit, or the elapsed time
+        // Any value from 0 up counts as bought: 1 for items with no time limit, or the elapsed time
         // for timed items still inside their limit.
         long expireTime = GetItemExpireTime(itemId);
-        if (expireTime > 0)
+        if (expireTime >= 0)
         {
             return true;
         }

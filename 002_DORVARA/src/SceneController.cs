@@ -18,6 +18,7 @@ public class SceneController : MonoBehaviour {
 
 	void Start(){
 
+		playUIController = PlayUI.GetComponent<PlayUIController>();
 		TestOnEndlessEndPanel();
 	
 	}

@@ -121,7 +121,7 @@ public class ShowSuccessPanelController : MonoBehaviour {
 		if(ChapterManager.GetInstance().currentFinishedAchieveList.Count != 0){
 			// Achievement banners start one second later so they appear over the running score
 			// animation.
-			TaskUtil.Instance.Execute(delegate(){StartCoroutine(RadicalRoutine.Run(ShowAchievementInfo()));},1f);
+			TaskUtil.Instance.Execute(delegate(){StartCoroutine(RadicalRoutine.Run(ShowAchievementInfo()));},1f,true);
 		}
 
 		//Update Button State
@@ -142,7 +142,7 @@ public class ShowSuccessPanelController : MonoBehaviour {
 				ggm.SetThreeStarAndAllAchievementReceiveWithStageId(ggm.CurrentChapterId);
 				ggm.RebornPillCount += 1;
 				ggm.SavePillCount();
-				TaskUtil.Instance.Execute(delegate{ggm.ShowPillFeedBack();},1.5f);
+				TaskUtil.Instance.Execute(delegate{ggm.ShowPillFeedBack();},1.5f,true);
 			}
 		}
 	}
@@ -370,7 +370,7 @@ public class ShowSuccessPanelController : MonoBehaviour {
 					TaskUtil.Instance.Execute (delegate() {
 						StartCoroutine (RadicalRoutine.Run (ShowAchievementInfo ()));
 						NGUITools.PlaySound(achieveSound);
-					}, 1.2f);
+					}, 1.2f, true);
 					GlobalGameManager.Instance.WeiXinShare ();
 				}, failAction: null
 			);
