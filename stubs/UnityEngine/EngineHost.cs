@@ -83,6 +83,42 @@ namespace UnityEngine
 			Application.platform = platform;
 		}
 
+		public static void SetScreenSize(int width, int height)
+		{
+			Screen.HostSetSize(width, height);
+		}
+
+		public static void SetSeed(int seed)
+		{
+			Random.Reset(seed);
+		}
+
+		/// <summary>Holds a button down (Fire1 is the tap); it reads as pressed in the next frame.</summary>
+		public static void Press(string button)
+		{
+			Input.HostSetButton(button, true);
+		}
+
+		public static void Release(string button)
+		{
+			Input.HostSetButton(button, false);
+		}
+
+		public static void PressKey(KeyCode key)
+		{
+			Input.HostSetKey(key, true);
+		}
+
+		public static void ReleaseKey(KeyCode key)
+		{
+			Input.HostSetKey(key, false);
+		}
+
+		public static void SetMousePosition(Vector3 position)
+		{
+			Input.HostSetMousePosition(position);
+		}
+
 		/// <summary>Queues an action to run on the main thread at the start of the next frame.</summary>
 		public static void RunOnMainThread(Action action)
 		{

@@ -233,7 +233,7 @@ namespace UnityEngine
 		{
 			bool engine = t.Assembly == typeof(Object).Assembly;
 			foreach (FieldInfo f in t.GetFields(Fields)) {
-				if (f.IsLiteral || f.IsInitOnly || f.IsNotSerialized)
+				if (f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
 					continue;
 				bool serialized = f.IsPublic || engine || f.IsDefined(typeof(SerializeField), false) || f.Name.Contains("k__BackingField");
 				if (!serialized)

@@ -41,8 +41,9 @@ namespace UnityEngine
 			AddForce(force, ForceMode2D.Force);
 		}
 
-		// A force acts over the next step (its change of velocity is force / mass * dt); an impulse
-		// changes the velocity at once by impulse / mass.
+		// A force acts for one physics step of Time.fixedDeltaTime (its change of velocity is
+		// force / mass * fixedDeltaTime, whatever the host's frame time); an impulse changes the
+		// velocity at once by impulse / mass.
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
 			if (isKinematic)
@@ -136,7 +137,7 @@ namespace UnityEngine
 				m_Torque = 0f;
 				return;
 			}
-			velocity += (Physics2D.gravity * gravityScale + m_Force / Mass) * dt;
+			velocity += Physics2D.gravity * gravityScale * dt + m_Force / Mass * Time.fixedDeltaTime;
 			if (drag > 0f)
 				velocity *= 1f / (1f + drag * dt);
 			m_Force = Vector2.zero;
@@ -145,7 +146,7 @@ namespace UnityEngine
 			if (fixedAngle) {
 				angularVelocity = 0f;
 			} else {
-				angularVelocity += m_Torque / Inertia * Mathf.Rad2Deg * dt;
+				angularVelocity += m_Torque / Inertia * Mathf.Rad2Deg * Time.fixedDeltaTime;
 				if (angularDrag > 0f)
 					angularVelocity *= 1f / (1f + angularDrag * dt);
 				if (angularVelocity != 0f)
