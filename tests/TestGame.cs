@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -36,9 +37,20 @@ public static class TestGame
 				if (!f.IsLiteral && !f.IsInitOnly)
 					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		}
+		// The runtime runs a type initializer once; TypeInitializer.Invoke is ignored after that,
+		// so the initializers are called directly.
 		foreach (Type t in types)
 			if (!t.IsGenericTypeDefinition && t.TypeInitializer != null)
-				t.TypeInitializer.Invoke(null, null);
+				RunInitializer(t);
 		return dataPath;
+	}
+
+	static void RunInitializer(Type t)
+	{
+		DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t, true);
+		ILGenerator il = init.GetILGenerator();
+		il.Emit(OpCodes.Call, t.TypeInitializer);
+		il.Emit(OpCodes.Ret);
+		((Action)init.CreateDelegate(typeof(Action)))();
 	}
 }

@@ -3,7 +3,8 @@
 // object gives them with AddEvent (a state, or a bool/trigger parameter, a delay in scaled seconds
 // and a method), and the method is sent to the object that long after the state is played or the
 // parameter is set (a bool only when it turns true). Playing or setting the same name again starts
-// its wait afresh; other names do not cancel it.
+// its wait afresh; other names do not cancel it. The state "" is the entry state, which plays by
+// itself when the animator first updates.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -84,6 +85,7 @@ namespace UnityEngine
 		readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
 		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		readonly List<Pending> m_Pending = new List<Pending>();
+		bool m_Entered;
 
 		// The state last played (null before any).
 		public string CurrentState {
@@ -211,6 +213,10 @@ namespace UnityEngine
 		{
 			float dt = (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
 			m_StateTime += dt;
+			if (!m_Entered) {
+				m_Entered = true;
+				Fire("");
+			}
 			if (m_Pending.Count == 0)
 				return;
 			List<Pending> due = new List<Pending>();

@@ -536,7 +536,7 @@ namespace UnityEngine
 					Vector2 otherVelocity = other != null ? other.velocity : Vector2.zero;
 					Vector2 normal = Vector2.up;
 					if (!a.isTrigger && !b.isTrigger)
-						normal = Separate(body, ba, bb);
+						normal = Separate(body, ba, bb, known);
 					if (!known) {
 						s_Touching.Add(new Pair { a = a, b = b });
 						Vector2 point = new Vector2(Mathf.Clamp(ba.center.x, bb.min.x, bb.max.x), Mathf.Clamp(ba.center.y, bb.min.y, bb.max.y));
@@ -550,14 +550,20 @@ namespace UnityEngine
 
 		// Pushes the body out of the other box along the axis where they overlap least (y on a
 		// tie, as for a landing), and stops it: a body that lands stands just touching on top.
-		static Vector2 Separate(Rigidbody2D body, Bounds a, Bounds b)
+		// A body whose centre is past the edge of the box below is not held up: it meets the box
+		// where it is, then tips off (is pushed out sideways). A side contact stops only the
+		// sideways motion.
+		static Vector2 Separate(Rigidbody2D body, Bounds a, Bounds b, bool known)
 		{
 			float penX = Math.Min(a.max.x, b.max.x) - Math.Max(a.min.x, b.min.x);
 			float penY = Math.Min(a.max.y, b.max.y) - Math.Max(a.min.y, b.min.y);
 			Transform t = body.transform;
 			Vector3 pos = t.position;
 			Vector2 normal;
-			if (penY <= penX) {
+			bool unsupported = a.center.y >= b.center.y && (a.center.x < b.min.x || a.center.x > b.max.x);
+			if (unsupported && !known)
+				return Vector2.up;
+			if (penY <= penX && !unsupported) {
 				bool above = a.center.y >= b.center.y;
 				// Only a body moving into the other is stopped; one leaving it goes on.
 				if (above ? body.velocity.y > 0f : body.velocity.y < 0f)
@@ -574,6 +580,8 @@ namespace UnityEngine
 				if (penX > 0f)
 					t.position = new Vector3(pos.x + shift, pos.y, pos.z);
 				normal = right ? Vector2.right : Vector2.left;
+				body.velocity = new Vector2(0f, body.velocity.y);
+				return normal;
 			}
 			body.velocity = Vector2.zero;
 			body.angularVelocity = 0f;

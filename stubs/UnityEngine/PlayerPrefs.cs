@@ -78,6 +78,12 @@ namespace UnityEngine
 			return GetString(key, "");
 		}
 
+		// Not Unity's: a copy of the values in memory, for the host to show.
+		public static Dictionary<string, object> HostValues()
+		{
+			return new Dictionary<string, object>(s_Values);
+		}
+
 		public static bool HasKey(string key)
 		{
 			return s_Values.ContainsKey(key);

@@ -14,6 +14,9 @@ public class EventDelegate {
 	[SerializeField] string mMethodName;
 	Callback mCallback;
 
+	public EventDelegate() {
+	}
+
 	public EventDelegate(Callback call) {
 		mCallback = call;
 	}

@@ -1,6 +1,6 @@
 // Stand-in for NGUI (the UI plug-in), written from its callers in the game's sources:
 // a button keeps its state, its sprite name and its click handlers. Taps are not read here:
-// the host calls a button's handlers itself (EventDelegate.Execute(onClick) or the method).
+// the host sends OnClick to the button's object, as NGUI's camera does, or calls the method.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,6 +41,11 @@ public class UIButton : UIButtonColor {
 			mIsEnabled = value;
 			SetState(value ? State.Normal : State.Disabled, false);
 		}
+	}
+
+	void OnClick() {
+		if (isEnabled)
+			EventDelegate.Execute(onClick);
 	}
 
 	public override void SetState(State state, bool instant) {

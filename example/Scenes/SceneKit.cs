@@ -1,0 +1,59 @@
+// The host's small helpers for building a scene the way the editor would hold it: objects, their
+// components and the values their scripts read. Scenes are built while the engine holds back
+// Awake, so references may be wired in any order; everything wakes once the builder returns.
+using System;
+using UnityEngine;
+
+public static class SceneKit
+{
+	public static GameObject Obj(string name, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) {
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+		}
+		return go;
+	}
+
+	public static GameObject Obj(string name, GameObject parent, Vector3 localPosition)
+	{
+		GameObject go = Obj(name, parent);
+		go.transform.localPosition = localPosition;
+		return go;
+	}
+
+	/// <summary>A new child object carrying one component.</summary>
+	public static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	public static UILabel Label(GameObject parent, string name, string text = "")
+	{
+		UILabel label = Child<UILabel>(parent, name);
+		label.text = text;
+		return label;
+	}
+
+	public static UISprite Sprite(GameObject parent, string name, string spriteName = "")
+	{
+		UISprite sprite = Child<UISprite>(parent, name);
+		sprite.spriteName = spriteName;
+		return sprite;
+	}
+
+	/// <summary>A prefab held by the scene: it never runs, and Instantiate copies it.</summary>
+	public static GameObject Template(string name)
+	{
+		GameObject go = new GameObject(name);
+		EngineHost.MakeTemplate(go);
+		return go;
+	}
+
+	/// <summary>A sound or picture asset: a blank placeholder unless the project holds it.</summary>
+	public static T Asset<T>(string path) where T : UnityEngine.Object
+	{
+		return Resources.Load<T>(path);
+	}
+}
