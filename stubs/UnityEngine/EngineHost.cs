@@ -15,6 +15,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action>();
+		static int pendingWork;
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<KeyValuePair<string, AsyncOperation>> pendingLoads = new List<KeyValuePair<string, AsyncOperation>>();
 
@@ -125,6 +126,17 @@ namespace UnityEngine
 			mainThread.Enqueue(action);
 		}
 
+		/// <summary>Runs the action on the main thread once the background task ends. Frames wait for
+		/// such tasks (up to a bound), so a reply from this machine takes no game time.</summary>
+		public static void RunWhenDone(System.Threading.Tasks.Task task, Action action)
+		{
+			System.Threading.Interlocked.Increment(ref pendingWork);
+			task.ContinueWith(t => {
+				mainThread.Enqueue(action);
+				System.Threading.Interlocked.Decrement(ref pendingWork);
+			});
+		}
+
 		/// <summary>The live objects (for the host's screen listing).</summary>
 		public static List<GameObject> LiveObjects()
 		{
@@ -207,6 +219,9 @@ namespace UnityEngine
 		public static void Frame(float dt)
 		{
 			Time.Advance(dt);
+			DateTime until = DateTime.UtcNow.AddSeconds(10);
+			while (System.Threading.Volatile.Read(ref pendingWork) > 0 && DateTime.UtcNow < until)
+				System.Threading.Thread.Sleep(1);
 			Action action;
 			while (mainThread.TryDequeue(out action)) {
 				try {

@@ -49,12 +49,10 @@ namespace HTTP {
 		/// with either response or exception set.
 		/// </summary>
 		public void Send(Action<Request> completedCallback) {
-			Task.Run(() => SendAndWait()).ContinueWith(t => {
-				EngineHost.RunOnMainThread(() => {
-					if (completedCallback != null) {
-						completedCallback(this);
-					}
-				});
+			EngineHost.RunWhenDone(Task.Run(() => SendAndWait()), () => {
+				if (completedCallback != null) {
+					completedCallback(this);
+				}
 			});
 		}
 
