@@ -52,18 +52,18 @@ public static class Host
 				EngineHost.Step(float.Parse(rest, CultureInfo.InvariantCulture), FrameTime);
 				return "";
 			case "tap":
-				EngineHost.Press("Fire1");
-				EngineHost.Frame(FrameTime);
-				EngineHost.Release("Fire1");
-				EngineHost.Frame(FrameTime);
+				if (rest.Length > 0) {
+					string[] xy = rest.Split(' ');
+					EngineHost.SetMousePosition(new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f));
+				}
+				Press();
+				Release();
 				return "";
 			case "hold":
-				EngineHost.Press("Fire1");
-				EngineHost.Frame(FrameTime);
+				Press();
 				return "";
 			case "release":
-				EngineHost.Release("Fire1");
-				EngineHost.Frame(FrameTime);
+				Release();
 				return "";
 			case "click":
 				return Send(rest, true);
@@ -79,14 +79,41 @@ public static class Host
 				return Prefs();
 			case "device":
 				return Device();
+			case "install":
+				DORVARA.AdSDK.AdSDK.InstalledApps.Add(rest);
+				return "";
+			case "player":
+				string[] p = rest.Split(' ');
+				DORVARA.Server.GameServer.AddScore(DORVARA.Config.GetBundleId(), ProjectConfig.RankName(), p[0], double.Parse(p[1], CultureInfo.InvariantCulture));
+				return "";
 			case "quit":
 				Quit();
 				return "";
 			}
-			return "error: unknown command '" + cmd + "' (wait N, tap, hold, release, click O.M [arg], native O.M [arg], load S, show, prefs, device, quit)";
+			return "error: unknown command '" + cmd + "' (wait N, tap [X Y], hold, release, click O.M [arg], native O.M [arg], load S, show, prefs, device, install AppId, player User Height, quit)";
 		} catch (Exception e) {
 			return "error: " + cmd + ": " + e.Message;
 		}
+	}
+
+	// A touch lands on the open panel on top (the last created active object whose collider is on),
+	// as NGUI's camera finds it: that is UICamera.hoveredObject while the finger is down, and it
+	// gets OnClick on release. Off the panels the touch reaches the game.
+	static void Press()
+	{
+		UICamera.hoveredObject = EngineHost.LiveObjects().LastOrDefault(o => o.GetComponent<Collider>() != null && o.GetComponent<Collider>().enabled);
+		EngineHost.Press("Fire1");
+		EngineHost.Frame(FrameTime);
+	}
+
+	static void Release()
+	{
+		EngineHost.Release("Fire1");
+		GameObject hit = UICamera.hoveredObject;
+		if (hit != null && hit.activeInHierarchy)
+			hit.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		EngineHost.Frame(FrameTime);
+		UICamera.hoveredObject = null;
 	}
 
 	// click: an NGUI button's handler; native: UnitySendMessage from the phone (a string argument).
@@ -167,11 +194,17 @@ public static class Host
 			what += " \"" + label.text.Replace("\n", "\\n") + "\"";
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled)
-			what += " [" + sprite.spriteName + "]";
+			what += " [" + sprite.spriteName + "]" + (sprite.fillAmount < 1f ? " fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "");
+		SpriteRenderer picture = go.GetComponent<SpriteRenderer>();
+		if (picture != null && picture.enabled && picture.sprite != null)
+			what += " <" + (picture.sprite.name.Length > 0 ? picture.sprite.name : "picture") + " " + picture.sprite.texture.width + "x" + picture.sprite.texture.height + ">";
 		if (go.GetComponent<UIPanel>() != null)
 			what += " (panel)";
 		if (go.GetComponent<UIButton>() != null)
 			what += go.GetComponent<UIButton>().isEnabled ? " (button)" : " (button, disabled)";
+		AudioSource audio = go.GetComponent<AudioSource>();
+		if (audio != null && audio.clip != null)
+			what += " (music " + audio.clip.name + (audio.isPlaying ? " playing" : " stopped") + (audio.loop ? ", loop" : "") + (audio.mute ? ", muted" : "") + ")";
 		bool listed = depth == 1 || what.Length > 0;
 		if (listed)
 			sb.Append(new string(' ', 2 * depth)).Append(go.name).Append(what).Append('\n');

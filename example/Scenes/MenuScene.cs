@@ -37,6 +37,8 @@ public static class MenuScene
 		Button(root, "ShareBtn", "share_btn", menu, "ShareToWeiXin");
 		Button(root, "ShopBtn", "shop_btn", menu, "ShowShopScene");
 		Button(root, "ChallengeBtn", "challenge_btn", menu, "handleGoToTravelChallengeScene");
+		foreach (string test in new[] { "TestPillAdd", "TestShowBigAd", "TestPowerAdd", "TestWeiXinShare", "TestGotoBufferScene" })
+			Button(root, test + "Btn", "test_btn", menu, test);
 		UIButton soundBtn = Button(root, "SoundBtn", "Sound_On", null, null);
 		soundBtn.onClick.Add(new EventDelegate(soundBtn.gameObject.AddComponent<SoundButtonController>(), "TurnSound"));
 	}

@@ -73,6 +73,14 @@ public static class TravelModeScene
 		return UnityEngine.Sprite.Create(tex, new Rect(0f, 0f, width, height), new Vector2(0.5f, 0.5f), 100f);
 	}
 
+	// A full-screen panel: its collider takes the touches while it is open.
+	static T Panel<T>(GameObject uiRoot, string name) where T : Component
+	{
+		T panel = Child<T>(uiRoot, name);
+		panel.gameObject.AddComponent<BoxCollider>();
+		return panel;
+	}
+
 	static GameObject Hidden(string name, GameObject parent)
 	{
 		GameObject go = Obj(name, parent);
@@ -250,14 +258,14 @@ public static class TravelModeScene
 	static GameObject GreatTip(string name)
 	{
 		GameObject go = Template(name);
-		go.AddComponent<UISprite>();
+		go.AddComponent<UISprite>().spriteName = name;
 		go.AddComponent<TweenScale>().onFinished.Add(new EventDelegate(go.AddComponent<GreatTipObject>(), "OnFinish"));
 		return go;
 	}
 
 	static void Panels(GameObject uiRoot, GameLogicManager glm)
 	{
-		TipPanelController tip = Child<TipPanelController>(uiRoot, "TipPanel");
+		TipPanelController tip = Panel<TipPanelController>(uiRoot, "TipPanel");
 		tip.BuySuccesSound = Asset<AudioClip>("Sounds/buySuccess");
 		tip.ShareButton = Button(tip.gameObject, "ShareButton", tip, "ShareToWxForRecoveringPower");
 		Button(tip.gameObject, "CloseButton", tip, "TurnOff");
@@ -280,17 +288,20 @@ public static class TravelModeScene
 		for (int i = 0; i < 4; i++) {
 			Child<GuideStepsItem>(grid, "Step" + i).index = i;
 			guide.stepContainer[i] = Hidden("StepInfo" + i, guide.gameObject);
+			guide.stepContainer[i].AddComponent<UISprite>().spriteName = "guide_step_" + (i + 1);
 		}
+		Button(guide.gameObject, "LeftButton", scroll, "ScrollLeft");
+		Button(guide.gameObject, "RightButton", scroll, "ScrollRight");
 		guide.guideScrollViewController = scroll;
 		guide.StartGameBtn = Button(guide.gameObject, "StartGameButton", guide, "Close").GetComponent<UISprite>();
 		guide.gameObject.SetActive(false);
 		glm.guidePanelController = guide;
 
-		PausePanelController pause = Child<PausePanelController>(uiRoot, "PausePanel");
+		PausePanelController pause = Panel<PausePanelController>(uiRoot, "PausePanel");
 		pause.Container = Obj("Container", pause.gameObject);
 		pause.guidePanelController = guide;
 		pause.tipPanelController = tip;
-		pause.powerRemindPanelController = Child<PowerRemindPanelController>(uiRoot, "PowerRemindPanel");
+		pause.powerRemindPanelController = Panel<PowerRemindPanelController>(uiRoot, "PowerRemindPanel");
 		pause.powerRemindPanelController.pausePanelController = pause;
 		foreach (string m in new[] { "Continue", "Retry", "GoHome", "ShowGuidePanel" })
 			Button(pause.Container, m + "Button", pause, m);
@@ -300,32 +311,32 @@ public static class TravelModeScene
 		pause.powerRemindPanelController.gameObject.SetActive(false);
 		glm.pausePanelController = pause;
 
-		AlertPanelController alert = Child<AlertPanelController>(uiRoot, "AlertPanel");
+		AlertPanelController alert = Panel<AlertPanelController>(uiRoot, "AlertPanel");
 		alert.msgLabel = Label(alert.gameObject, "Message");
 		alert.okButton = Button(alert.gameObject, "OkButton", alert, "ClickOK");
 		Button(alert.gameObject, "CloseButton", alert, "ClickClose");
 		alert.gameObject.SetActive(false);
 		glm.alertPanelController = alert;
 
-		RebornPanelController reborn = Child<RebornPanelController>(uiRoot, "RebornPanel");
+		RebornPanelController reborn = Panel<RebornPanelController>(uiRoot, "RebornPanel");
 		reborn.countdownClockMask = Sprite(reborn.gameObject, "ClockMask");
-		reborn.leftLabel = Label(reborn.gameObject, "PillLeft");
 		reborn.countdownLabel = Label(reborn.gameObject, "Countdown");
 		reborn.confirmRebornWindow = Obj("ConfirmWindow", reborn.gameObject);
+		reborn.leftLabel = Label(reborn.confirmRebornWindow, "PillLeft");
 		Button(reborn.confirmRebornWindow, "UseButton", reborn, "UseMedicineButtonClicked");
 		reborn.buyWindow = Obj("BuyWindow", reborn.gameObject);
 		Button(reborn.buyWindow, "BuyButton", reborn, "BuyMedicineAndRebornClicked");
 		reborn.ShareWeiXinWindow = Obj("ShareWindow", reborn.gameObject);
 		Button(reborn.ShareWeiXinWindow, "ShareButton", reborn, "ShareWeiXinAndRebornClicked");
 		Button(reborn.gameObject, "CancelButton", reborn, "CancelClicked");
-		BuySuccessPanelController bought = Child<BuySuccessPanelController>(uiRoot, "BuySuccessPanel");
+		BuySuccessPanelController bought = Panel<BuySuccessPanelController>(uiRoot, "BuySuccessPanel");
 		bought.ts = Tween<TweenScale>(bought.gameObject);
 		bought.gameObject.SetActive(false);
 		reborn.buySuccessPanelController = bought;
 		reborn.gameObject.SetActive(false);
 		glm.rebornPanelController = reborn;
 
-		FailPanelController fail = Child<FailPanelController>(uiRoot, "FailPanel");
+		FailPanelController fail = Panel<FailPanelController>(uiRoot, "FailPanel");
 		fail.crowAudioClip = Asset<AudioClip>("Sounds/crow");
 		fail.failAudioClip = Asset<AudioClip>("Sounds/fail");
 		fail.CrowSprite = Sprite(fail.gameObject, "Crow").gameObject;
@@ -349,6 +360,7 @@ public static class TravelModeScene
 		newGuide.guidePageGameObjects = new GameObject[5];
 		for (int i = 0; i < 5; i++) {
 			newGuide.guidePageGameObjects[i] = Hidden("Page" + i, newGuide.gameObject);
+			newGuide.guidePageGameObjects[i].AddComponent<UISprite>().spriteName = "guide_page_" + i;
 			Button(newGuide.guidePageGameObjects[i], "NextButton", newGuide, "NextClicked");
 		}
 		newGuide.gameObject.SetActive(false);
@@ -356,10 +368,12 @@ public static class TravelModeScene
 
 		GuideBonusController guideBonus = Child<GuideBonusController>(uiRoot, "GuideBonus");
 		guideBonus.MaskBoxCollder = guideBonus.gameObject.AddComponent<BoxCollider>();
+		guideBonus.gameObject.AddComponent<UISprite>().spriteName = "guide_bonus";
 		Button(guideBonus.gameObject, "CloseButton", guideBonus, "Close");
 		guideBonus.gameObject.SetActive(false);
 		glm.guideBonusController = guideBonus;
 		GuideFirstComboController firstCombo = Child<GuideFirstComboController>(uiRoot, "GuideFirstCombo");
+		firstCombo.gameObject.AddComponent<UISprite>().spriteName = "guide_first_combo";
 		Button(firstCombo.gameObject, "CloseButton", firstCombo, "Close");
 		firstCombo.gameObject.SetActive(false);
 		glm.guideFirstComboController = firstCombo;
@@ -376,6 +390,7 @@ public static class TravelModeScene
 		glm.catRewardTipController = rewardTip;
 
 		NewBonusPanelController bonus = Bonus(uiRoot, glm);
+		startTip.transform.parent = bonus.transform;
 		CatRewarder rewarder = Child<CatRewarder>(null, "CatRewarder");
 		rewarder.catProducer = glm.catProducer;
 		rewarder.bonusPanelController = bonus;
@@ -412,14 +427,14 @@ public static class TravelModeScene
 		bonus.timeProgressBar = Sprite(progress, "TimeBar", "bonusTime");
 		bonus.fireworkPrefab = Template("BonusFirework");
 		bonus.fireworkPrefab.AddComponent<ParticleSystem>();
-		Button(go, "TapArea", glm, "RewardACat");
+		Button(go, "TapArea", glm, "RewardACat").gameObject.AddComponent<BoxCollider>();
 		go.SetActive(false);
 		return bonus;
 	}
 
 	static ShowSuccessPanelController Success(GameObject uiRoot, TipPanelController tip, BackgroundMusicManager music)
 	{
-		ShowSuccessPanelController s = Child<ShowSuccessPanelController>(uiRoot, "SuccessPanel");
+		ShowSuccessPanelController s = Panel<ShowSuccessPanelController>(uiRoot, "SuccessPanel");
 		GameObject go = s.gameObject;
 		s.nextChapterButton = Button(go, "NextButton", s, "LoadNextLevel").gameObject;
 		s.replayButton = Button(go, "ReplayButton", s, "Replay").transform;
@@ -434,6 +449,7 @@ public static class TravelModeScene
 			s.achieveIcon[i] = Sprite(go, "AchieveIcon" + i);
 			s.achieveIconContainer[i] = Tween<TweenScale>(s.achieveIcon[i].gameObject);
 			s.achieveIconStars[i] = Hidden("AchieveStar" + i, s.achieveIcon[i].gameObject);
+			s.achieveIconStars[i].AddComponent<UISprite>().spriteName = "achieve_star";
 		}
 		s.scoresLable = Label(go, "Score", "0");
 		s.starsTweenScale = new TweenScale[3];
@@ -448,6 +464,7 @@ public static class TravelModeScene
 		s.achieveDetailLable = Label(go, "AchieveDetail");
 		GameObject detail = Hidden("AchieveDetailPos", go);
 		s.achieveDetailPosContainer = Tween<TweenPosition>(detail);
+		s.achieveDetailPosContainer.onFinished.Add(new EventDelegate(s, "LightAchieveIcon"));
 		Tween<TweenAlpha>(detail);
 		s.achieveDetailContainer = Tween<TweenScale>(detail);
 		s.lifeHeart = new GameObject[5];
@@ -467,7 +484,7 @@ public static class TravelModeScene
 
 	static EndlessEndPanelController EndlessEnd(GameObject uiRoot, TipPanelController tip)
 	{
-		EndlessEndPanelController e = Child<EndlessEndPanelController>(uiRoot, "EndlessEndPanel");
+		EndlessEndPanelController e = Panel<EndlessEndPanelController>(uiRoot, "EndlessEndPanel");
 		GameObject go = e.gameObject;
 		e.AchieveIcons = new UISprite[4];
 		e.AchieveLights = new GameObject[4];

@@ -249,6 +249,8 @@ namespace UnityEngine
 			}
 			RunCoroutines(false);
 			Message("LateUpdate");
+			GUI.BeginPass();
+			Message("OnGUI");
 			RunCoroutines(true);
 			RunDestroys();
 			RunLoads();

@@ -1,5 +1,9 @@
-// Part of the stand-in for the Unity engine: the immediate-mode GUI. It draws nothing and no button
-// is ever clicked (taps reach the game through Input and the host's UI clicks).
+// Part of the stand-in for the Unity engine: the immediate-mode GUI. It draws nothing. OnGUI runs once
+// a frame after LateUpdate; in the frame a tap ends (the left mouse button comes up), the first
+// GUI.Button drawn whose rectangle (inside its groups, top-left origin) holds the tap's point reports
+// the click, and the tap is then used up, as an IMGUI event is.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public sealed class GUIContent
@@ -77,12 +81,34 @@ namespace UnityEngine
 			contentColor = Color.white;
 		}
 
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, Texture image) { return false; }
-		public static bool Button(Rect position, GUIContent content) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return false; }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
+		static bool s_Used;
+		static readonly List<Vector2> s_Groups = new List<Vector2>();
+
+		internal static void BeginPass()
+		{
+			s_Used = false;
+			s_Groups.Clear();
+		}
+
+		static bool Clicked(Rect position)
+		{
+			if (s_Used || !Input.GetMouseButtonUp(0))
+				return false;
+			Vector2 p = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			foreach (Vector2 origin in s_Groups)
+				p -= origin;
+			if (!position.Contains(p))
+				return false;
+			s_Used = true;
+			return true;
+		}
+
+		public static bool Button(Rect position, string text) { return Clicked(position); }
+		public static bool Button(Rect position, Texture image) { return Clicked(position); }
+		public static bool Button(Rect position, GUIContent content) { return Clicked(position); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position); }
+		public static bool Button(Rect position, Texture image, GUIStyle style) { return Clicked(position); }
+		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Clicked(position); }
 
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, Texture image) { }
@@ -93,7 +119,7 @@ namespace UnityEngine
 
 		public static void DrawTexture(Rect position, Texture image) { }
 
-		public static void BeginGroup(Rect position) { }
-		public static void EndGroup() { }
+		public static void BeginGroup(Rect position) { s_Groups.Add(new Vector2(position.x, position.y)); }
+		public static void EndGroup() { if (s_Groups.Count > 0) s_Groups.RemoveAt(s_Groups.Count - 1); }
 	}
 }

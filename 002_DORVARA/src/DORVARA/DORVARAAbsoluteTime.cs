@@ -1,19 +1,25 @@
 using System;
 using System.Globalization;
 using System.IO;
+using UnityEngine;
 
 namespace DORVARA
 {
     /// <summary>
     /// Clock for stamina and timed items. The cpu time is the device's uptime in seconds: it keeps
     /// counting while the app is closed and ignores changes of the wall clock, but starts again
-    /// from 0 after a reboot. The system time is Unix time, which the player can change.
+    /// from 0 after a reboot. The system time is Unix time, which the player can change. Both are
+    /// read from the device once, at the first use, and then run on with Time.realtimeSinceStartup.
     /// </summary>
     public class DORVARAAbsoluteTime
     {
         private const string UPTIME_FILE = "/proc/uptime";
 
         private static DORVARAAbsoluteTime instance;
+
+        private bool started;
+        private double startUptime;
+        private double startUnixTime;
 
         public static DORVARAAbsoluteTime Instance
         {
@@ -28,21 +34,12 @@ namespace DORVARA
         }
 
         /// <summary>
-        /// Seconds since the device started, read from /proc/uptime ("12345.67 ..."); where that
-        /// file cannot be read, the system tick count is used, which also counts from boot.
+        /// Seconds since the device started.
         /// </summary>
         public long CurrentCUPTime()
         {
-            try
-            {
-                string text = File.ReadAllText(UPTIME_FILE);
-                string seconds = text.Split(' ')[0];
-                return (long)double.Parse(seconds, CultureInfo.InvariantCulture);
-            }
-            catch (Exception)
-            {
-                return Environment.TickCount64 / 1000;
-            }
+            Start();
+            return (long)(startUptime + Time.realtimeSinceStartup);
         }
 
         /// <summary>
@@ -50,8 +47,34 @@ namespace DORVARA
         /// </summary>
         public long GetTimeStamp(bool inSeconds)
         {
-            DateTimeOffset now = DateTimeOffset.UtcNow;
-            return inSeconds ? now.ToUnixTimeSeconds() : now.ToUnixTimeMilliseconds();
+            Start();
+            double now = startUnixTime + Time.realtimeSinceStartup;
+            return inSeconds ? (long)now : (long)(now * 1000);
+        }
+
+        /// <summary>
+        /// Reads the device's uptime from /proc/uptime ("12345.67 ..."), or where that file cannot
+        /// be read from the system tick count, which also counts from boot; and the Unix time.
+        /// </summary>
+        private void Start()
+        {
+            if (started)
+            {
+                return;
+            }
+            started = true;
+            try
+            {
+                string text = File.ReadAllText(UPTIME_FILE);
+                startUptime = double.Parse(text.Split(' ')[0], CultureInfo.InvariantCulture);
+            }
+            catch (Exception)
+            {
+                startUptime = Environment.TickCount64 / 1000.0;
+            }
+            startUnixTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
+            startUptime -= Time.realtimeSinceStartup;
+            startUnixTime -= Time.realtimeSinceStartup;
         }
 
         /// <summary>

@@ -6,6 +6,11 @@
 //   /ad/missions/  -> {"code":0,"missions":<encoded JSON list of missions>}
 //   /ad/draw/      -> {"code":0,"draw_status":<n>}       (extra parameter app_id)
 //   /ad/blacklist/ -> {"code":0,"black":<0 or 1>}
+// Every call sends the apps installed on the phone (InstalledApps, the phone's package list, which
+// the host sets) as installed_app_ids. The missions are cached with the installed apps they were
+// loaded for; the local fetch reloads them when the phone's apps have changed, and a claim's new draw
+// status is written into the cached list. The SDK's own object is the project's prefab
+// Resources/AdSDK/AdsSdkPrefab (the full-screen ad view, AdShowController).
 using System;
 using System.Collections.Generic;
 using MiniJSON;
@@ -16,6 +21,10 @@ namespace DORVARA.AdSDK {
 		static AdSDK instance;
 		static AdsSDKInfo sdkInfo;
 		const string KeyMissionsData = "ad_missions_data_str";
+		const string KeyMissionsInstalled = "ad_missions_installed_apps";
+
+		/// <summary>The ids of the apps installed on the phone.</summary>
+		public static List<string> InstalledApps = new List<string>();
 
 		GameObject adsSdkPrefab;
 
@@ -31,14 +40,13 @@ namespace DORVARA.AdSDK {
 		/// <summary>True once the full-screen ad list has been loaded.</summary>
 		public static bool IsInitTableScreenAdFinish { get; private set; }
 
-		/// <summary>
-		/// The SDK's own object, which holds the full-screen ad view (AdShowController) when the
-		/// scene gives it one.
-		/// </summary>
+		/// <summary>The SDK's own object (made from its prefab when first asked for), which holds the
+		/// full-screen ad view (AdShowController).</summary>
 		public GameObject AdsSdkPrefab {
 			get {
 				if (adsSdkPrefab == null) {
-					adsSdkPrefab = new GameObject("AdsSdkPrefab");
+					adsSdkPrefab = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("AdSDK/AdsSdkPrefab"));
+					adsSdkPrefab.name = "AdsSdkPrefab";
 				}
 				return adsSdkPrefab;
 			}
@@ -96,35 +104,59 @@ namespace DORVARA.AdSDK {
 
 		/// <summary>
 		/// Loads the promoted-app missions from the server and keeps them for
-		/// FetchUserIntallationStatusFromLocal; missions of apps already installed whose reward is
-		/// taken are left out.
+		/// FetchUserIntallationStatusFromLocal; missions of installed apps with no reward to claim
+		/// (draw status 0) are left out.
 		/// </summary>
 		public void GetAdMissionsFromRemoteButFilterInstalledApp(Action<List<AdMission>> successAction, Action<string> failAction) {
+			string installed = string.Join(",", InstalledApps.ToArray());
 			Post("/ad/missions/", null, data => {
 				string listText = AdSdkUtil.DecryptFromBase64(data.ContainsKey("missions") ? data["missions"] as string : null, sdkInfo.EncryptKey);
 				DORVARACache cache = DORVARACache.CreateCache;
 				cache.SetKeyValue<string>(KeyMissionsData, listText);
+				cache.SetKeyValue<string>(KeyMissionsInstalled, installed);
 				cache.Synchronize();
-				List<AdMission> missions = ParseMissions(listText);
-				List<string> installed = new List<string>(sdkInfo.AppIdString.Split(','));
-				missions.RemoveAll(m => installed.Contains(m.appId) && m.drawStatus == 0);
 				if (successAction != null) {
-					successAction(missions);
+					successAction(NotInstalledOrClaimable(ParseMissions(listText)));
 				}
 			}, failAction);
 		}
 
-		/// <summary>The missions kept from the last load, or loaded now if none are kept.</summary>
+		/// <summary>The missions kept from the last load, or loaded now if none are kept or the
+		/// phone's apps have changed since.</summary>
 		public void FetchUserIntallationStatusFromLocal(Action<List<AdMission>> successAction, Action<string> failAction) {
-			string listText;
+			string listText, installed;
 			DORVARACache.CreateCache.TryGetKeyValue<string>(KeyMissionsData, out listText);
-			if (string.IsNullOrEmpty(listText)) {
+			DORVARACache.CreateCache.TryGetKeyValue<string>(KeyMissionsInstalled, out installed);
+			if (string.IsNullOrEmpty(listText) || installed != string.Join(",", InstalledApps.ToArray())) {
 				GetAdMissionsFromRemoteButFilterInstalledApp(successAction, failAction);
 				return;
 			}
 			if (successAction != null) {
-				successAction(ParseMissions(listText));
+				successAction(NotInstalledOrClaimable(ParseMissions(listText)));
 			}
+		}
+
+		static List<AdMission> NotInstalledOrClaimable(List<AdMission> missions) {
+			missions.RemoveAll(m => InstalledApps.Contains(m.appId) && m.drawStatus == 0);
+			return missions;
+		}
+
+		static void KeepDrawStatus(string appId, int status) {
+			DORVARACache cache = DORVARACache.CreateCache;
+			string listText;
+			cache.TryGetKeyValue<string>(KeyMissionsData, out listText);
+			List<object> list = Json.Deserialize(listText ?? "") as List<object>;
+			if (list == null) {
+				return;
+			}
+			foreach (object entry in list) {
+				Dictionary<string, object> dict = entry as Dictionary<string, object>;
+				if (dict != null && Convert.ToString(dict["app_id"]) == appId) {
+					dict["draw_status"] = status;
+				}
+			}
+			cache.SetKeyValue<string>(KeyMissionsData, Json.Serialize(list));
+			cache.Synchronize();
 		}
 
 		/// <summary>Claims the reward of the app's mission; the callback gets the new draw status.</summary>
@@ -136,8 +168,10 @@ namespace DORVARA.AdSDK {
 					Fail(failAction, " AD SDK - no draw status ");
 					return;
 				}
+				int status = Convert.ToInt32(data["draw_status"]);
+				KeepDrawStatus(appId, status);
 				if (successAction != null) {
-					successAction(Convert.ToInt32(data["draw_status"]));
+					successAction(status);
 				}
 			}, failAction);
 		}
@@ -164,6 +198,7 @@ namespace DORVARA.AdSDK {
 				Fail(failAction, " AD SDK is not initialised ");
 				return;
 			}
+			sdkInfo.AppIdString = string.Join(",", InstalledApps.ToArray());
 			Dictionary<string, string> parameters = new Dictionary<string, string>(sdkInfo.RefreshParameters());
 			if (extra != null) {
 				foreach (KeyValuePair<string, string> pair in extra) {

@@ -6,11 +6,18 @@
 // plain HTTP/1.1 requests from a TcpListener bound to 127.0.0.1 itself.) Every answer is computed
 // from what was sent and what is kept in memory:
 //   /custom_rank/             scores per product and rank name; answers rank and rate
+//   /penguin/rank/            QQ scores per app; answers the friend rank (every player known to
+//                             the app stands as a friend: there is no QQ friend list here)
 //   /adblock/                 the ad switch (AdSwitchOn, on by default)
 //   /cdkeys/availabel/query/  whether a gift code is still unredeemed
 //   /cdkeys/draw/             redeems a known gift code, once
 //   /ad/a/, /ad/missions/, /ad/draw/, /ad/blacklist/   the ad SDK's calls (see AdSDK.cs), with
 //                             the "data" field in AdSdkUtil's keyed encoding
+//   /ad/pic/...               the pictures the kept ads and missions name (an ad's ad_pic_url +
+//                             "1.jpg" or "2.jpg", a mission's pic_url_prefix + "0.png"), each a
+//                             blank PNG made here; any other picture is not found
+// The ad store starts (at Start, when empty, and at Reset) with a small default list: one
+// full-screen ad and three promoted apps (Defaults below); AddAd and AddMission add more.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -30,6 +37,8 @@ namespace DORVARA.Server {
 
 		// Scores by product ("app_id/rank_name"), then by user.
 		static Dictionary<string, Dictionary<string, double>> scores = new Dictionary<string, Dictionary<string, double>>();
+		// QQ scores by app id, then by openid.
+		static Dictionary<string, Dictionary<string, double>> qqScores = new Dictionary<string, Dictionary<string, double>>();
 		// Gift codes: code -> {jewel, gold}; and the codes already redeemed, with the user.
 		static Dictionary<string, long[]> cdKeys = new Dictionary<string, long[]>();
 		static Dictionary<string, string> redeemed = new Dictionary<string, string>();
@@ -76,6 +85,9 @@ namespace DORVARA.Server {
 				listener = new TcpListener(IPAddress.Loopback, 0);
 				listener.Start();
 				address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+				if (ads.Count == 0 && missions.Count == 0) {
+					Defaults();
+				}
 				TcpListener current = listener;
 				Thread thread = new Thread(() => Serve(current));
 				thread.IsBackground = true;
@@ -105,6 +117,7 @@ namespace DORVARA.Server {
 		public static void Reset() {
 			lock (stateLock) {
 				scores.Clear();
+				qqScores.Clear();
 				cdKeys.Clear();
 				redeemed.Clear();
 				ads.Clear();
@@ -113,13 +126,64 @@ namespace DORVARA.Server {
 				blackListedDevices.Clear();
 				adSwitchOn = true;
 				adEncryptKey = null;
+				Defaults();
 			}
+		}
+
+		static void Defaults()
+		{
+			ads.Add(new Dictionary<string, object> { { "ad_id", "1" }, { "ad_name", "跳跳猫" }, { "ad_desc", "一起来跳吧" },
+				{ "ad_pic_url", "/ad/pic/big_1_" }, { "ad_jump_url", "http://apps.example/com.dorvara.jump" } });
+			string[][] apps = {
+				new[] { "com.dorvara.jump", "跳跳猫", "16" },
+				new[] { "com.dorvara.tower", "叠叠塔", "32" },
+				new[] { "com.dorvara.farm", "开心农场", "8" }
+			};
+			foreach (string[] app in apps)
+				missions.Add(new Dictionary<string, object> { { "app_id", app[0] }, { "app_name", app[1] },
+					{ "pic_url_prefix", "/ad/pic/" + app[0] + "_" }, { "download_url", "http://apps.example/" + app[0] },
+					{ "reward", new Dictionary<string, object> { { "desc", "安装“" + app[1] + "”，奖励:宝石x" + app[2] }, { "silver", 0 }, { "gold", long.Parse(app[2]) }, { "additional_data", "" } } } });
+		}
+
+		/// <summary>A blank PNG for a picture path that a kept ad or mission names, else null.</summary>
+		static byte[] Picture(string target)
+		{
+			string path = Url(target).AbsolutePath;
+			lock (stateLock) {
+				foreach (Dictionary<string, object> ad in ads)
+					if (path == ad["ad_pic_url"] + "1.jpg" || path == ad["ad_pic_url"] + "2.jpg")
+						return UnityEngine.EngineHost.BlankPng;
+				foreach (Dictionary<string, object> mission in missions)
+					if (path == mission["pic_url_prefix"] + "0.png")
+						return UnityEngine.EngineHost.BlankPng;
+			}
+			return null;
+		}
+
+		static Uri Url(string target)
+		{
+			Uri uri;
+			if (!Uri.TryCreate(target, UriKind.Absolute, out uri) || (uri.Scheme != "http" && uri.Scheme != "https")) {
+				uri = new Uri(new Uri("http://127.0.0.1/"), target);
+			}
+			return uri;
 		}
 
 		/// <summary>Makes a gift code known, worth the given jewels and gold.</summary>
 		public static void AddCdKey(string code, long jewel, long gold) {
 			lock (stateLock) {
 				cdKeys[code] = new long[] { jewel, gold };
+			}
+		}
+
+		/// <summary>Sets another player's best score on the board of a product (app_id, rank_name).</summary>
+		public static void AddScore(string appId, string rankName, string user, double score) {
+			lock (stateLock) {
+				string product = appId + "/" + rankName;
+				if (!scores.ContainsKey(product)) {
+					scores[product] = new Dictionary<string, double>();
+				}
+				scores[product][user] = score;
 			}
 		}
 
@@ -184,16 +248,22 @@ namespace DORVARA.Server {
 						read += n;
 					}
 					int status = 200;
-					string answer;
-					try {
-						answer = Answer(requestLine.Length > 1 ? requestLine[1] : "/", Encoding.UTF8.GetString(body, 0, read), out status);
-					} catch (Exception e) {
-						status = 500;
-						answer = Json.Serialize(Error(500, e.Message));
+					string target = requestLine.Length > 1 ? requestLine[1] : "/";
+					string type = "image/png";
+					byte[] bytes = Picture(target);
+					if (bytes == null) {
+						type = "application/json; charset=utf-8";
+						string answer;
+						try {
+							answer = Answer(target, Encoding.UTF8.GetString(body, 0, read), out status);
+						} catch (Exception e) {
+							status = 500;
+							answer = Json.Serialize(Error(500, e.Message));
+						}
+						bytes = Encoding.UTF8.GetBytes(answer);
 					}
-					byte[] bytes = Encoding.UTF8.GetBytes(answer);
 					string head = "HTTP/1.1 " + status + (status == 200 ? " OK" : " Error") + "\r\n" +
-						"Content-Type: application/json; charset=utf-8\r\n" +
+						"Content-Type: " + type + "\r\n" +
 						"Content-Length: " + bytes.Length + "\r\n" +
 						"Connection: close\r\n\r\n";
 					byte[] headBytes = Encoding.ASCII.GetBytes(head);
@@ -222,10 +292,7 @@ namespace DORVARA.Server {
 		/// parameters are those of the query string and the form body.
 		/// </summary>
 		static string Answer(string target, string body, out int status) {
-			Uri uri;
-			if (!Uri.TryCreate(target, UriKind.Absolute, out uri) || (uri.Scheme != "http" && uri.Scheme != "https")) {
-				uri = new Uri(new Uri("http://127.0.0.1/"), target);
-			}
+			Uri uri = Url(target);
 			NameValueCollection form = HttpUtility.ParseQueryString(uri.Query);
 			if (body.Length > 0) {
 				form.Add(HttpUtility.ParseQueryString(body));
@@ -240,6 +307,9 @@ namespace DORVARA.Server {
 				switch (path) {
 				case "/custom_rank/":
 					answer = Rank(form);
+					break;
+				case "/penguin/rank/":
+					answer = QQRank(form);
 					break;
 				case "/adblock/":
 					answer = new Dictionary<string, object> { { "code", 0 }, { "channel", new Dictionary<string, object> { { "gdt", adSwitchOn ? 1 : 0 } } } };
@@ -308,6 +378,44 @@ namespace DORVARA.Server {
 			}
 			string rate = (100.0 * beaten / board.Count).ToString("F2", CultureInfo.InvariantCulture);
 			return new Dictionary<string, object> { { "code", 0 }, { "rank", better + 1 }, { "rate", rate } };
+		}
+
+		/// <summary>
+		/// Keeps the player's best golds for the app (oauth_consumer_key) and answers every player
+		/// of the app, best first: openid, rank (1 + players with more golds), gold as text, and
+		/// the empty nickname and picture (no QQ profiles here).
+		/// </summary>
+		static Dictionary<string, object> QQRank(NameValueCollection form) {
+			string openId = form["openid"];
+			double golds;
+			if (string.IsNullOrEmpty(openId) || form["golds"] == null ||
+			    !double.TryParse(form["golds"], NumberStyles.Float, CultureInfo.InvariantCulture, out golds)) {
+				return Error(1, "openid and numeric golds are needed");
+			}
+			string app = form["oauth_consumer_key"] ?? "";
+			Dictionary<string, double> board;
+			if (!qqScores.TryGetValue(app, out board)) {
+				board = new Dictionary<string, double>();
+				qqScores[app] = board;
+			}
+			double kept;
+			if (!board.TryGetValue(openId, out kept) || golds > kept) {
+				board[openId] = golds;
+			}
+			List<KeyValuePair<string, double>> players = new List<KeyValuePair<string, double>>(board);
+			players.Sort((a, b) => a.Value != b.Value ? b.Value.CompareTo(a.Value) : string.CompareOrdinal(a.Key, b.Key));
+			List<object> items = new List<object>();
+			foreach (KeyValuePair<string, double> p in players) {
+				long better = 0;
+				foreach (double other in board.Values) {
+					if (other > p.Value) {
+						better++;
+					}
+				}
+				items.Add(new Dictionary<string, object> { { "openid", p.Key }, { "rank", better + 1 },
+					{ "gold", p.Value.ToString(CultureInfo.InvariantCulture) }, { "figureurl_2", "" }, { "nickname", "" } });
+			}
+			return new Dictionary<string, object> { { "code", 0 }, { "items", items } };
 		}
 
 		/// <summary>status 1 while some known gift code is still unredeemed, else 0.</summary>
