@@ -13,6 +13,11 @@ public static class TravelModeScene
 		Camera camera = cam.AddComponent<Camera>();
 		camera.orthographic = true;
 		camera.orthographicSize = 5f;
+		Camera bgCamera = Child<Camera>(null, "BackgroundCamera");
+		bgCamera.orthographic = true;
+		bgCamera.orthographicSize = 5f;
+		bgCamera.depth = -1f;
+		bgCamera.gameObject.AddComponent<CameraFollowMainCamera>();
 		GameObject floor = Obj("Floor", null, new Vector3(0f, -4.5f, 0f));
 		floor.tag = "Floor";
 		floor.AddComponent<BoxCollider2D>().size = new Vector2(8f, 1f);
