@@ -80,11 +80,6 @@ namespace UnityEngine
 			return m_Keys.IndexOf(key);
 		}
 
-		public void RemoveKey(int index)
-		{
-			m_Keys.RemoveAt(index);
-		}
-
 		void Sort()
 		{
 			m_Keys.Sort((a, b) => a.time.CompareTo(b.time));

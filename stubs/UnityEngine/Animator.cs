@@ -1,58 +1,19 @@
-// Part of the stand-in for the Unity engine: Animator. It keeps the state last played and the
-// parameters, and fires the animation events the clips would fire: whoever builds the animated
-// object gives them with AddEvent (a state, or a bool/trigger parameter, a delay in scaled seconds
-// and a method), and the method is sent to the object that long after the state is played or the
-// parameter is set (a bool only when it turns true). Playing or setting the same name again starts
-// its wait afresh; other names do not cancel it. The state "" is the entry state, which plays by
-// itself when the animator first updates.
+// Part of the stand-in for the Unity engine: Animator. It keeps the parameters and fires the
+// animation events the clips would fire: whoever builds the animated object gives them with
+// AddEvent (a state, or a bool parameter, a delay in scaled seconds and a method), and the method
+// is sent to the object that long after the state is played or the parameter is set (a bool only
+// when it turns true). Playing or setting the same name again starts its wait afresh; other names
+// do not cancel it. The state "" is the entry state, which plays by itself when the animator first
+// updates.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class RuntimeAnimatorController : Object
-	{
-	}
-
-	public enum AnimatorCullingMode
-	{
-		AlwaysAnimate = 0,
-		BasedOnRenderers = 1,
-		CullUpdateTransforms = 1,
-		CullCompletely = 2
-	}
-
 	public enum AnimatorUpdateMode
 	{
 		Normal = 0,
 		AnimatePhysics = 1,
 		UnscaledTime = 2
-	}
-
-	public struct AnimatorStateInfo
-	{
-		internal string stateName;
-		internal float elapsed;
-
-		public bool IsName(string name)
-		{
-			return name == stateName || (stateName != null && name != null && name.EndsWith("." + stateName));
-		}
-
-		public int nameHash {
-			get { return Animator.StringToHash(stateName ?? ""); }
-		}
-
-		public float normalizedTime {
-			get { return elapsed; }
-		}
-
-		public float length {
-			get { return 1f; }
-		}
-
-		public bool loop {
-			get { return false; }
-		}
 	}
 
 	public sealed class Animator : Behaviour
@@ -73,38 +34,19 @@ namespace UnityEngine
 		}
 
 		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
-		public bool applyRootMotion;
-		public AnimatorCullingMode cullingMode;
 		public AnimatorUpdateMode updateMode;
 
 		List<EventSpec> m_Events = new List<EventSpec>();
-		string m_State;
-		float m_StateTime;
 		readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-		readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
 		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		readonly List<Pending> m_Pending = new List<Pending>();
 		bool m_Entered;
 
-		// The state last played (null before any).
-		public string CurrentState {
-			get { return m_State; }
-		}
-
-		// Host's builder API: when stateOrParameter is played (or set, for a bool or trigger),
+		// Host's builder API: when stateOrParameter is played (or set, for a bool),
 		// methodName is sent to this object delaySeconds later (scaled time, times speed).
 		public void AddEvent(string stateOrParameter, float delaySeconds, string methodName)
 		{
 			m_Events.Add(new EventSpec { key = stateOrParameter, delay = delaySeconds, method = methodName });
-		}
-
-		public static int StringToHash(string name)
-		{
-			int h = 0;
-			foreach (char c in name)
-				h = h * 31 + c;
-			return h;
 		}
 
 		public void Play(string stateName)
@@ -119,8 +61,6 @@ namespace UnityEngine
 
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
-			m_State = stateName;
-			m_StateTime = 0f;
 			Fire(stateName);
 		}
 
@@ -148,27 +88,6 @@ namespace UnityEngine
 				Fire(name);
 		}
 
-		public void SetTrigger(string name)
-		{
-			Fire(name);
-		}
-
-		public void ResetTrigger(string name)
-		{
-			m_Pending.RemoveAll(p => p.key == name);
-		}
-
-		public int GetInteger(string name)
-		{
-			int v;
-			return m_Ints.TryGetValue(name, out v) ? v : 0;
-		}
-
-		public void SetInteger(string name, int value)
-		{
-			m_Ints[name] = value;
-		}
-
 		public float GetFloat(string name)
 		{
 			float v;
@@ -178,26 +97,6 @@ namespace UnityEngine
 		public void SetFloat(string name, float value)
 		{
 			m_Floats[name] = value;
-		}
-
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-		{
-			return new AnimatorStateInfo { stateName = m_State, elapsed = m_StateTime };
-		}
-
-		public bool IsInTransition(int layerIndex)
-		{
-			return false;
-		}
-
-		public void Rebind()
-		{
-			m_Bools.Clear();
-			m_Ints.Clear();
-			m_Floats.Clear();
-			m_Pending.Clear();
-			m_State = null;
-			m_StateTime = 0f;
 		}
 
 		void Fire(string key)
@@ -212,7 +111,6 @@ namespace UnityEngine
 		internal override void EngineUpdate()
 		{
 			float dt = (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
-			m_StateTime += dt;
 			if (!m_Entered) {
 				m_Entered = true;
 				Fire("");

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; internal set; }
 		public static string persistentDataPath { get; internal set; }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get; internal set; }
 		public static int loadedLevel { get; internal set; }
 
@@ -18,10 +17,6 @@ namespace UnityEngine
 		public static readonly List<string> OpenedURLs = new List<string>();
 
 		public static string dataPath {
-			get { return persistentDataPath; }
-		}
-
-		public static string temporaryCachePath {
 			get { return persistentDataPath; }
 		}
 

@@ -31,10 +31,6 @@ namespace UnityEngine
 			get { return (int)(m_Length * frequency); }
 		}
 
-		public bool isReadyToPlay {
-			get { return true; }
-		}
-
 		// A silent clip of the given name and length (the host's and Resources' placeholders).
 		public static AudioClip CreateBlank(string name, float lengthSeconds)
 		{
@@ -53,7 +49,6 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool ignoreListenerVolume;
 		public bool ignoreListenerPause;
 		public int priority = 128;
 

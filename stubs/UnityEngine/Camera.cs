@@ -15,11 +15,6 @@ namespace UnityEngine
 			this.origin = origin;
 			this.direction = direction.normalized;
 		}
-
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + direction * distance;
-		}
 	}
 
 	public sealed class Camera : Behaviour
@@ -28,15 +23,10 @@ namespace UnityEngine
 
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
-		public int cullingMask = -1;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public RenderTexture targetTexture;
 
 		// Screen width over height of the camera's part of the screen, unless set.
 		public float aspect {
@@ -49,30 +39,13 @@ namespace UnityEngine
 			set { m_Aspect = value; }
 		}
 
-		public void ResetAspect()
-		{
-			m_Aspect = -1f;
-		}
-
 		public void ResetProjectionMatrix()
-		{
-		}
-
-		public void Render()
 		{
 		}
 
 		public Rect pixelRect {
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
-		}
-
-		public float pixelWidth {
-			get { return pixelRect.width; }
-		}
-
-		public float pixelHeight {
-			get { return pixelRect.height; }
 		}
 
 		Vector3 Position {
@@ -124,11 +97,6 @@ namespace UnityEngine
 			return new Ray(p, Vector3.forward);
 		}
 
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			return ScreenPointToRay(ViewportToScreenPoint(position));
-		}
-
 		// Enabled cameras on active objects, in the order of their depth.
 		public static Camera[] allCameras {
 			get {
@@ -144,10 +112,6 @@ namespace UnityEngine
 				sorted.Sort((a, b) => a.depth != b.depth ? a.depth.CompareTo(b.depth) : list.IndexOf(a).CompareTo(list.IndexOf(b)));
 				return sorted.ToArray();
 			}
-		}
-
-		public static int allCamerasCount {
-			get { return allCameras.Length; }
 		}
 
 		// The first enabled camera on an active object tagged "MainCamera".
@@ -166,15 +130,6 @@ namespace UnityEngine
 
 		public static Camera current {
 			get { return main; }
-		}
-	}
-
-	public sealed class RenderTexture : Texture
-	{
-		public RenderTexture(int width, int height, int depth)
-		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 }

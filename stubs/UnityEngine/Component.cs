@@ -93,18 +93,12 @@ namespace UnityEngine
 					Lifecycle.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-
-		public bool isActiveAndEnabled {
-			get { return enabledFlag && owner != null && owner.activeInHierarchy; }
-		}
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal readonly List<Invocation> invocations = new List<Invocation>();
-
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -137,11 +131,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
-		}
-
 		public void StopCoroutine(string methodName)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
@@ -170,12 +159,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			invocations.Add(new Invocation(methodName, Time.time + time, -1f));
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			invocations.Add(new Invocation(methodName, Time.time + time, repeatRate));
+			invocations.Add(new Invocation(methodName, Time.time + time));
 		}
 
 		public void CancelInvoke()
@@ -209,10 +193,7 @@ namespace UnityEngine
 			foreach (Invocation inv in invocations.ToArray()) {
 				if (destroyed || !invocations.Contains(inv) || Time.time < inv.due)
 					continue;
-				if (inv.repeat > 0f)
-					inv.due += inv.repeat;
-				else
-					invocations.Remove(inv);
+				invocations.Remove(inv);
 				Lifecycle.InvokeMethod(this, inv.methodName, null, false);
 			}
 		}
@@ -221,14 +202,12 @@ namespace UnityEngine
 	internal class Invocation
 	{
 		public readonly string methodName;
-		public float due;
-		public readonly float repeat;
+		public readonly float due;
 
-		public Invocation(string methodName, float due, float repeat)
+		public Invocation(string methodName, float due)
 		{
 			this.methodName = methodName;
 			this.due = due;
-			this.repeat = repeat;
 		}
 	}
 

@@ -6,10 +6,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild {
-			get { return true; }
-		}
-
 		static string Text(object message)
 		{
 			return message == null ? "Null" : message.ToString();
@@ -93,14 +89,6 @@ namespace UnityEngine
 		}
 
 		public static void DrawLine(Vector3 from, Vector3 to)
-		{
-		}
-
-		public static void DrawWireCube(Vector3 center, Vector3 size)
-		{
-		}
-
-		public static void DrawWireSphere(Vector3 center, float radius)
 		{
 		}
 	}

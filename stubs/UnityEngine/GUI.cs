@@ -117,8 +117,6 @@ namespace UnityEngine
 		public static void Box(Rect position, string text) { }
 		public static void Box(Rect position, Texture image) { }
 
-		public static void DrawTexture(Rect position, Texture image) { }
-
 		public static void BeginGroup(Rect position) { s_Groups.Add(new Vector2(position.x, position.y)); }
 		public static void EndGroup() { if (s_Groups.Count > 0) s_Groups.RemoveAt(s_Groups.Count - 1); }
 	}

@@ -319,20 +319,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in EngineHost.Objects.ToArray())
-				if (go.tag == tag && go.activeInHierarchy)
-					list.Add(go);
-			return list.ToArray();
-		}
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }

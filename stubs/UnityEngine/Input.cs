@@ -8,11 +8,8 @@ namespace UnityEngine
 {
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -30,55 +27,12 @@ namespace UnityEngine
 		static Vector3 s_MousePosition;
 		static int s_ResetFrame = -1;
 
-		public static bool multiTouchEnabled { get; set; }
-
 		public static Vector3 mousePosition {
 			get { return s_MousePosition; }
 		}
 
-		public static int touchCount {
-			get { return 0; }
-		}
-
 		public static Touch[] touches {
 			get { return new Touch[0]; }
-		}
-
-		public static Touch GetTouch(int index)
-		{
-			throw new System.ArgumentOutOfRangeException("index", "no touch " + index + " (the host presses Fire1 for taps)");
-		}
-
-		public static Vector3 acceleration {
-			get { return new Vector3(0f, 0f, -1f); }
-		}
-
-		public static string inputString {
-			get { return ""; }
-		}
-
-		public static bool anyKey {
-			get {
-				foreach (State s in s_Keys.Values)
-					if (IsHeld(s))
-						return true;
-				foreach (State s in s_Buttons.Values)
-					if (IsHeld(s))
-						return true;
-				return false;
-			}
-		}
-
-		public static bool anyKeyDown {
-			get {
-				foreach (State s in s_Keys.Values)
-					if (IsDown(s))
-						return true;
-				foreach (State s in s_Buttons.Values)
-					if (IsDown(s))
-						return true;
-				return false;
-			}
 		}
 
 		static bool Blocked {
@@ -130,26 +84,13 @@ namespace UnityEngine
 		}
 
 		public static bool GetKey(KeyCode key) { return IsHeld(Key(key)); }
-		public static bool GetKeyDown(KeyCode key) { return IsDown(Key(key)); }
 		public static bool GetKeyUp(KeyCode key) { return IsUp(Key(key)); }
 
 		public static bool GetButton(string buttonName) { return IsHeld(Button(buttonName)); }
 		public static bool GetButtonDown(string buttonName) { return IsDown(Button(buttonName)); }
 		public static bool GetButtonUp(string buttonName) { return IsUp(Button(buttonName)); }
 
-		public static bool GetMouseButton(int button) { return IsHeld(Key(KeyCode.Mouse0 + button)); }
-		public static bool GetMouseButtonDown(int button) { return IsDown(Key(KeyCode.Mouse0 + button)); }
 		public static bool GetMouseButtonUp(int button) { return IsUp(Key(KeyCode.Mouse0 + button)); }
-
-		public static float GetAxis(string axisName)
-		{
-			return 0f;
-		}
-
-		public static float GetAxisRaw(string axisName)
-		{
-			return 0f;
-		}
 
 		// Every button and key reads as released for the rest of this frame.
 		public static void ResetInputAxes()

@@ -17,13 +17,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.destroyed;
@@ -74,13 +67,6 @@ namespace UnityEngine
 			if (IsNull(obj))
 				return;
 			EngineHost.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj))
-				return;
-			EngineHost.DestroyNow(obj);
 		}
 
 		public static void DestroyObject(Object obj)

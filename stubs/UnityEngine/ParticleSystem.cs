@@ -2,12 +2,6 @@
 // (no particles are made); ParticleSystemRenderer is a Renderer for its sorting settings.
 namespace UnityEngine
 {
-	public enum ParticleSystemSimulationSpace
-	{
-		Local = 0,
-		World = 1
-	}
-
 	public sealed class ParticleSystemRenderer : Renderer
 	{
 	}
@@ -19,17 +13,7 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public float startDelay;
 		public float startLifetime = 5f;
-		public float startSpeed = 5f;
-		public float startSize = 1f;
-		public float startRotation;
-		public Color startColor = Color.white;
-		public float gravityModifier;
-		public float emissionRate = 10f;
-		public bool enableEmission = true;
 		public float playbackSpeed = 1f;
-		public int maxParticles = 1000;
-		public int randomSeed;
-		public ParticleSystemSimulationSpace simulationSpace;
 
 		bool m_Playing;
 		bool m_Paused;
@@ -47,20 +31,6 @@ namespace UnityEngine
 
 		public bool isPaused {
 			get { return m_Playing && m_Paused; }
-		}
-
-		public bool isStopped {
-			get { return !m_Playing; }
-		}
-
-		// A rough count: none when stopped, otherwise what the rate has made so far, capped.
-		public int particleCount {
-			get {
-				if (!m_Playing || !enableEmission)
-					return 0;
-				float alive = System.Math.Min(m_Time, startLifetime);
-				return System.Math.Min(maxParticles, (int)(alive * emissionRate));
-			}
 		}
 
 		ParticleSystem[] Family(bool withChildren)

@@ -73,24 +73,6 @@ namespace UnityEngine
 				m_Torque += torque;
 		}
 
-		public void AddTorque(float torque)
-		{
-			if (isKinematic)
-				return;
-			WakeUp();
-			m_Torque += torque;
-		}
-
-		public void MovePosition(Vector2 position)
-		{
-			this.position = position;
-		}
-
-		public void MoveRotation(float angle)
-		{
-			rotation = angle;
-		}
-
 		public void Sleep()
 		{
 			m_Sleeping = true;
@@ -99,16 +81,6 @@ namespace UnityEngine
 		public void WakeUp()
 		{
 			m_Sleeping = false;
-		}
-
-		public bool IsSleeping()
-		{
-			return m_Sleeping;
-		}
-
-		public bool IsAwake()
-		{
-			return !m_Sleeping;
 		}
 
 		float Mass {
@@ -265,26 +237,10 @@ namespace UnityEngine
 				hi = Vector2.Max(hi, p);
 			}
 		}
-
-		public int pathCount {
-			get { return 1; }
-		}
-
-		public Vector2[] GetPath(int index)
-		{
-			return points;
-		}
-
-		public void SetPath(int index, Vector2[] points)
-		{
-			this.points = points;
-		}
 	}
 
 	public sealed class PhysicsMaterial2D : Object
 	{
-		public float friction = 0.4f;
-		public float bounciness;
 	}
 
 	public struct ContactPoint2D
@@ -337,34 +293,18 @@ namespace UnityEngine
 
 	public class Joint2D : Behaviour
 	{
-		public Rigidbody2D connectedBody;
-		public bool collideConnected;
 	}
 
 	public class AnchoredJoint2D : Joint2D
 	{
 		public Vector2 anchor;
-		public Vector2 connectedAnchor;
 	}
 
 	// Kept as data only: the stand-in does not pull bodies by their joints.
 	public sealed class SpringJoint2D : AnchoredJoint2D
 	{
 		public float distance = 1f;
-		public float dampingRatio;
 		public float frequency = 1f;
-	}
-
-	public sealed class HingeJoint2D : AnchoredJoint2D
-	{
-		public bool useMotor;
-		public bool useLimits;
-	}
-
-	public sealed class DistanceJoint2D : AnchoredJoint2D
-	{
-		public float distance = 1f;
-		public bool maxDistanceOnly;
 	}
 
 	public static class Physics2D
@@ -373,7 +313,6 @@ namespace UnityEngine
 
 		public static Vector2 gravity { get; set; }
 
-		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
 		static Physics2D()
@@ -394,15 +333,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Collider2D[] OverlapPointAll(Vector2 point)
-		{
-			List<Collider2D> list = new List<Collider2D>();
-			foreach (Collider2D c in Physics2DWorld.Colliders())
-				if (c.OverlapPoint(point))
-					list.Add(c);
-			return list.ToArray();
-		}
-
 		public static void IgnoreLayerCollision(int layer1, int layer2)
 		{
 			IgnoreLayerCollision(layer1, layer2, true);
@@ -411,11 +341,6 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
 		{
 			Physics2DWorld.SetIgnoredLayers(layer1, layer2, ignore);
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			return Physics2DWorld.LayersIgnored(layer1, layer2);
 		}
 
 		internal static void Reset()

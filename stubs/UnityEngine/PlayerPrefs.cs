@@ -89,16 +89,6 @@ namespace UnityEngine
 			return s_Values.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
-		{
-			s_Values.Remove(key);
-		}
-
-		public static void DeleteAll()
-		{
-			s_Values.Clear();
-		}
-
 		// File: {"key": {"int": 3}, "key2": {"float": 1.5}, "key3": {"string": "x"}}
 		public static void Save()
 		{

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: a small PNG reader and writer for Texture2D
+// Part of the stand-in for the Unity engine: a small PNG reader for Texture2D
 // (8-bit grey, RGB, palette, grey+alpha and RGBA, not interlaced), and the size of a JPEG.
 using System;
 using System.IO;
@@ -9,7 +9,6 @@ namespace UnityEngine
 	internal static class Png
 	{
 		static readonly byte[] Signature = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
-		static uint[] s_CrcTable;
 
 		static bool HasSignature(byte[] data)
 		{
@@ -186,75 +185,6 @@ namespace UnityEngine
 			if (pa <= pb && pa <= pc)
 				return a;
 			return pb <= pc ? b : c;
-		}
-
-		internal static byte[] Encode(int width, int height, Color32[] pixels)
-		{
-			MemoryStream raw = new MemoryStream();
-			for (int y = height - 1; y >= 0; y--) {
-				raw.WriteByte(0);
-				for (int x = 0; x < width; x++) {
-					Color32 c = pixels[y * width + x];
-					raw.WriteByte(c.r);
-					raw.WriteByte(c.g);
-					raw.WriteByte(c.b);
-					raw.WriteByte(c.a);
-				}
-			}
-			MemoryStream packed = new MemoryStream();
-			using (ZLibStream z = new ZLibStream(packed, CompressionLevel.Optimal, true))
-				z.Write(raw.ToArray(), 0, (int)raw.Length);
-			MemoryStream png = new MemoryStream();
-			png.Write(Signature, 0, Signature.Length);
-			byte[] ihdr = new byte[13];
-			PutInt(ihdr, 0, width);
-			PutInt(ihdr, 4, height);
-			ihdr[8] = 8;
-			ihdr[9] = 6;
-			WriteChunk(png, "IHDR", ihdr);
-			WriteChunk(png, "IDAT", packed.ToArray());
-			WriteChunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
-		static void PutInt(byte[] d, int at, int v)
-		{
-			d[at] = (byte)(v >> 24);
-			d[at + 1] = (byte)(v >> 16);
-			d[at + 2] = (byte)(v >> 8);
-			d[at + 3] = (byte)v;
-		}
-
-		static void WriteChunk(Stream s, string type, byte[] body)
-		{
-			byte[] head = new byte[8];
-			PutInt(head, 0, body.Length);
-			byte[] typeBytes = System.Text.Encoding.ASCII.GetBytes(type);
-			Array.Copy(typeBytes, 0, head, 4, 4);
-			s.Write(head, 0, 8);
-			s.Write(body, 0, body.Length);
-			uint crc = Crc(typeBytes, 0xFFFFFFFFu);
-			crc = Crc(body, crc) ^ 0xFFFFFFFFu;
-			byte[] tail = new byte[4];
-			PutInt(tail, 0, (int)crc);
-			s.Write(tail, 0, 4);
-		}
-
-		static uint Crc(byte[] data, uint crc)
-		{
-			if (s_CrcTable == null) {
-				uint[] table = new uint[256];
-				for (uint n = 0; n < 256; n++) {
-					uint c = n;
-					for (int k = 0; k < 8; k++)
-						c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-					table[n] = c;
-				}
-				s_CrcTable = table;
-			}
-			foreach (byte b in data)
-				crc = s_CrcTable[(crc ^ b) & 0xFF] ^ (crc >> 8);
-			return crc;
 		}
 	}
 }

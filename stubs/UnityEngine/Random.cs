@@ -34,24 +34,6 @@ namespace UnityEngine
 			return s_Rng.Next(min, max);
 		}
 
-		public static Vector2 insideUnitCircle {
-			get {
-				double a = s_Rng.NextDouble() * System.Math.PI * 2.0;
-				double r = System.Math.Sqrt(s_Rng.NextDouble());
-				return new Vector2((float)(System.Math.Cos(a) * r), (float)(System.Math.Sin(a) * r));
-			}
-		}
-
-		public static Vector3 insideUnitSphere {
-			get {
-				Vector3 v;
-				do {
-					v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-				} while (v.sqrMagnitude > 1f);
-				return v;
-			}
-		}
-
 		public static Quaternion rotation {
 			get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
 		}

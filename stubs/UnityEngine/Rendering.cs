@@ -1,6 +1,6 @@
 // Part of the stand-in for the Unity engine: the rendering types. Nothing is drawn; they keep the
 // state the scripts read (sprites, colours, sorting) and work out renderer bounds from the
-// transform. Textures hold real pixels (PNG files are decoded and encoded for real).
+// transform. Textures hold real pixels (PNG files are decoded for real).
 using System;
 using System.Collections.Generic;
 
@@ -20,11 +20,6 @@ namespace UnityEngine
 			get { return m_Height; }
 			set { m_Height = value; }
 		}
-
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; }
-		public float mipMapBias { get; set; }
 	}
 
 	public sealed class Texture2D : Texture
@@ -44,10 +39,6 @@ namespace UnityEngine
 
 		public TextureFormat format {
 			get { return m_Format; }
-		}
-
-		public int mipmapCount {
-			get { return 1; }
 		}
 
 		public override int width {
@@ -82,11 +73,6 @@ namespace UnityEngine
 			x = Mathf.Clamp(x, 0, width - 1);
 			y = Mathf.Clamp(y, 0, height - 1);
 			return m_Pixels[y * width + x];
-		}
-
-		public Color GetPixelBilinear(float u, float v)
-		{
-			return GetPixel((int)(u * width), (int)(v * height));
 		}
 
 		public void SetPixel(int x, int y, Color color)
@@ -124,16 +110,6 @@ namespace UnityEngine
 			for (int j = 0; j < blockHeight; j++)
 				for (int i = 0; i < blockWidth; i++)
 					SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-		}
-
-		public Color32[] GetPixels32()
-		{
-			return (Color32[])m_Pixels.Clone();
-		}
-
-		public void SetPixels32(Color32[] colors)
-		{
-			Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
 		}
 
 		public void Apply()
@@ -177,11 +153,6 @@ namespace UnityEngine
 				return true;
 			}
 			return false;
-		}
-
-		public byte[] EncodeToPNG()
-		{
-			return Png.Encode(width, height, m_Pixels);
 		}
 
 		internal static Texture2D Blank(string name, int width, int height)
@@ -228,10 +199,6 @@ namespace UnityEngine
 			get { return m_Rect; }
 		}
 
-		public Rect textureRect {
-			get { return m_Rect; }
-		}
-
 		// In pixels from the rect's bottom left, as Unity gives it.
 		public Vector2 pivot {
 			get { return new Vector2(m_Pivot.x * m_Rect.width, m_Pivot.y * m_Rect.height); }
@@ -275,10 +242,6 @@ namespace UnityEngine
 				s_Shaders[name] = s;
 			}
 			return s;
-		}
-
-		public bool isSupported {
-			get { return true; }
 		}
 
 		internal static void Reset()
@@ -333,11 +296,6 @@ namespace UnityEngine
 			set { SetTexture("_MainTex", value); }
 		}
 
-		public bool HasProperty(string propertyName)
-		{
-			return m_Colors.ContainsKey(propertyName) || m_Floats.ContainsKey(propertyName) || m_Textures.ContainsKey(propertyName);
-		}
-
 		public Color GetColor(string propertyName)
 		{
 			Color c;
@@ -383,17 +341,10 @@ namespace UnityEngine
 
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public int sortingLayerID;
-		public bool castShadows;
-		public bool receiveShadows;
 
 		public bool enabled {
 			get { return m_Enabled; }
 			set { m_Enabled = value; }
-		}
-
-		public bool isVisible {
-			get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; }
 		}
 
 		public Material sharedMaterial {
@@ -411,11 +362,6 @@ namespace UnityEngine
 				return m_Material;
 			}
 			set { sharedMaterial = value; }
-		}
-
-		public Material[] sharedMaterials {
-			get { return materials; }
-			set { materials = value; }
 		}
 
 		public Material[] materials {

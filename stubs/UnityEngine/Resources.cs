@@ -172,17 +172,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			AsyncOperation op = new AsyncOperation();
-			op.done = true;
-			return op;
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
-		}
-
 		static string LastPart(string path)
 		{
 			int slash = path.LastIndexOf('/');

@@ -2,16 +2,8 @@
 // (Screen.HostSetSize; 640x1136 portrait by default).
 namespace UnityEngine
 {
-	public sealed class Resolution
-	{
-		public int width;
-		public int height;
-		public int refreshRate;
-	}
-
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 
@@ -43,16 +35,6 @@ namespace UnityEngine
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; }
 		public static bool autorotateToLandscapeRight { get; set; }
-
-		public static Resolution currentResolution {
-			get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; }
-		}
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			HostSetSize(width, height);
-			fullScreen = fullscreen;
-		}
 
 		internal static void HostSetSize(int w, int h)
 		{

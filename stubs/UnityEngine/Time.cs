@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float fixedTime { get; internal set; }
 		public static float fixedDeltaTime { get; set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static int frameCount { get; internal set; }
 
 		static float scale = 1f;

@@ -109,7 +109,6 @@ namespace UnityEngine
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
 		Texture2D m_Texture;
-		readonly Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, null, (Dictionary<string, string>)null)
 		{
@@ -181,11 +180,6 @@ namespace UnityEngine
 			}
 			using (HttpResponseMessage answer = s_Client.SendAsync(message).GetAwaiter().GetResult()) {
 				m_Bytes = answer.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-				m_ResponseHeaders["STATUS"] = "HTTP/1.1 " + (int)answer.StatusCode + " " + answer.ReasonPhrase;
-				foreach (KeyValuePair<string, IEnumerable<string>> h in answer.Headers)
-					m_ResponseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-				foreach (KeyValuePair<string, IEnumerable<string>> h in answer.Content.Headers)
-					m_ResponseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 				if (!answer.IsSuccessStatusCode)
 					m_Error = (int)answer.StatusCode + " " + answer.ReasonPhrase;
 			}
@@ -200,10 +194,6 @@ namespace UnityEngine
 		}
 
 		public float progress {
-			get { return 1f; }
-		}
-
-		public float uploadProgress {
 			get { return 1f; }
 		}
 
@@ -223,10 +213,6 @@ namespace UnityEngine
 			get { return Encoding.UTF8.GetString(m_Bytes); }
 		}
 
-		public Dictionary<string, string> responseHeaders {
-			get { return m_ResponseHeaders; }
-		}
-
 		public Texture2D texture {
 			get {
 				if (m_Texture == null) {
@@ -238,27 +224,8 @@ namespace UnityEngine
 			}
 		}
 
-		public AudioClip audioClip {
-			get { return AudioClip.CreateBlank(Path.GetFileNameWithoutExtension(m_Url), AudioClip.PlaceholderLength); }
-		}
-
-		public void LoadImageIntoTexture(Texture2D tex)
-		{
-			tex.LoadImage(m_Bytes);
-		}
-
 		public void Dispose()
 		{
-		}
-
-		public static string EscapeURL(string s)
-		{
-			return Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			return Uri.UnescapeDataString((s ?? "").Replace("+", " "));
 		}
 	}
 }

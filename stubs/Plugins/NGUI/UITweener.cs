@@ -36,11 +36,6 @@ public abstract class UITweener : MonoBehaviour {
 	float mFactor;
 	float mDirection = 1f;
 
-	public float tweenFactor {
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	void Update() {
 		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
 		float time = ignoreTimeScale ? RealTime.time : Time.time;

@@ -47,7 +47,6 @@ namespace DORVARA.Server {
 		static HashSet<string> claimed = new HashSet<string>();
 		static HashSet<string> blackListedDevices = new HashSet<string>();
 		static bool adSwitchOn = true;
-		static string adEncryptKey;
 
 		/// <summary>The server's address ("http://127.0.0.1:PORT/"), or null when stopped.</summary>
 		public static string Address {
@@ -58,19 +57,6 @@ namespace DORVARA.Server {
 		public static bool AdSwitchOn {
 			get { lock (stateLock) { return adSwitchOn; } }
 			set { lock (stateLock) { adSwitchOn = value; } }
-		}
-
-		/// <summary>The key of the ad protocol's encoding; by default the game's AdSdkEncryptKey.</summary>
-		public static string AdEncryptKey {
-			get {
-				lock (stateLock) {
-					if (adEncryptKey == null) {
-						adEncryptKey = Config.AdSdkEncryptKey;
-					}
-					return adEncryptKey;
-				}
-			}
-			set { lock (stateLock) { adEncryptKey = value; } }
 		}
 
 		/// <summary>
@@ -125,7 +111,6 @@ namespace DORVARA.Server {
 				claimed.Clear();
 				blackListedDevices.Clear();
 				adSwitchOn = true;
-				adEncryptKey = null;
 				Defaults();
 			}
 		}
@@ -445,7 +430,7 @@ namespace DORVARA.Server {
 
 		/// <summary>The ad SDK's calls: the decoded "data" parameters decide each answer.</summary>
 		static Dictionary<string, object> Ad(string path, NameValueCollection form) {
-			string key = adEncryptKey == null ? Config.AdSdkEncryptKey : adEncryptKey;
+			string key = Config.AdSdkEncryptKey;
 			// Base64 has no spaces: a "+" that reached the form unescaped was read as a space.
 			string data = form["data"] == null ? null : form["data"].Replace(' ', '+');
 			string plain = AdSdkUtil.DecryptFromBase64(data, key);
