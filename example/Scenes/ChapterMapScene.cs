@@ -52,16 +52,6 @@ public static class ChapterMapScene
 		chapters.tipPanelController = TipPanel(root);
 	}
 
-	static UIButton Button(GameObject parent, string name, string sprite, MonoBehaviour target, string method)
-	{
-		UISprite s = Sprite(parent, name, sprite);
-		UIButton b = s.gameObject.AddComponent<UIButton>();
-		b.normalSprite = sprite;
-		if (target != null)
-			b.onClick.Add(new EventDelegate(target, method));
-		return b;
-	}
-
 	static ChapterItem ChapterNode(GameObject view, int id, ChapterController chapters)
 	{
 		string nn = id.ToString("D2");

@@ -61,15 +61,6 @@ public static class MenuScene
 		return panel;
 	}
 
-	static UIButton Button(GameObject parent, string name, string sprite, MonoBehaviour target, string method)
-	{
-		UIButton button = Sprite(parent, name, sprite).gameObject.AddComponent<UIButton>();
-		button.normalSprite = sprite;
-		if (target != null)
-			button.onClick.Add(new EventDelegate(target, method));
-		return button;
-	}
-
 	static GameObject PowerBar(GameObject root)
 	{
 		GameObject bar = Obj("PowerContainer", root);

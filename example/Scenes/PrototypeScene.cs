@@ -52,15 +52,9 @@ public static class PrototypeScene
 		sc.EndlessEndPanel = EndlessEndPanel(playUI);
 	}
 
-	static Sprite Blank(float width, float height)
-	{
-		int w = (int)(width * 100f), h = (int)(height * 100f);
-		return Sprite.Create(new Texture2D(w, h), new Rect(0f, 0f, w, h), new Vector2(0.5f, 0.5f), 100f);
-	}
-
 	static void Block(GameObject go)
 	{
-		go.AddComponent<SpriteRenderer>().sprite = Blank(1f, 1f);
+		go.AddComponent<SpriteRenderer>().sprite = SceneKit.BlankSprite("", 100, 100);
 		go.AddComponent<BoxCollider2D>().size = Vector2.one;
 	}
 
@@ -68,7 +62,7 @@ public static class PrototypeScene
 	{
 		GameObject go = SceneKit.Obj(name);
 		go.transform.position = position;
-		go.AddComponent<SpriteRenderer>().sprite = Blank(size.x, size.y);
+		go.AddComponent<SpriteRenderer>().sprite = SceneKit.BlankSprite("", (int)(size.x * 100f), (int)(size.y * 100f));
 		Parallax p = go.AddComponent<Parallax>();
 		p.Offset = offset;
 		p.FollowCamera = true;

@@ -43,6 +43,25 @@ public static class SceneKit
 		return sprite;
 	}
 
+	/// <summary>A button showing the sprite; a tap calls the method on the target, as its
+	/// onClick list set in the editor would.</summary>
+	public static UIButton Button(GameObject parent, string name, string sprite, MonoBehaviour target, string method)
+	{
+		UIButton button = Sprite(parent, name, sprite).gameObject.AddComponent<UIButton>();
+		button.normalSprite = sprite;
+		if (target != null)
+			button.onClick.Add(new EventDelegate(target, method));
+		return button;
+	}
+
+	/// <summary>A blank picture of the size in pixels, 100 pixels a world unit.</summary>
+	public static UnityEngine.Sprite BlankSprite(string name, int width, int height)
+	{
+		Texture2D tex = new Texture2D(width, height);
+		tex.name = name;
+		return UnityEngine.Sprite.Create(tex, new Rect(0f, 0f, width, height), new Vector2(0.5f, 0.5f), 100f);
+	}
+
 	/// <summary>A prefab held by the scene: it never runs, and Instantiate copies it.</summary>
 	public static GameObject Template(string name)
 	{

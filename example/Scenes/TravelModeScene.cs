@@ -24,7 +24,7 @@ public static class TravelModeScene
 		GameObject dynamic = Obj("DynamicObjects");
 
 		GameObject angel = Template("Angel");
-		angel.AddComponent<SpriteRenderer>().sprite = Blank("Angel", 60, 60);
+		angel.AddComponent<SpriteRenderer>().sprite = BlankSprite("Angel", 60, 60);
 		angel.AddComponent<AngelFlyAnimation>();
 		CatProducer producer = Child<CatProducer>(cam, "CatProducer");
 		producer.transform.localPosition = new Vector3(0f, 5f, 10f);
@@ -57,7 +57,7 @@ public static class TravelModeScene
 		glm.backgroundController = background;
 		glm.backgroundMusicManager = music.AddComponent<BackgroundMusicManager>();
 		glm.catComboKissPrefab = Template("CatComboKiss");
-		glm.catComboKissPrefab.AddComponent<SpriteRenderer>().sprite = Blank("Kiss", 60, 60);
+		glm.catComboKissPrefab.AddComponent<SpriteRenderer>().sprite = BlankSprite("Kiss", 60, 60);
 		glm.catComboKissPrefab.AddComponent<Animator>().AddEvent("", 0.8f, "AnimationEvent_Finish");
 		glm.catComboKissPrefab.AddComponent<CatKissController>();
 		glm.comboAudioClip = new AudioClip[5];
@@ -69,13 +69,6 @@ public static class TravelModeScene
 
 		Hud(uiRoot, glm);
 		Panels(uiRoot, glm);
-	}
-
-	static UnityEngine.Sprite Blank(string name, int width, int height)
-	{
-		Texture2D tex = new Texture2D(width, height);
-		tex.name = name;
-		return UnityEngine.Sprite.Create(tex, new Rect(0f, 0f, width, height), new Vector2(0.5f, 0.5f), 100f);
 	}
 
 	// A full-screen panel: its collider takes the touches while it is open.
@@ -132,9 +125,9 @@ public static class TravelModeScene
 	{
 		GameObject go = Template(name);
 		go.tag = "Cat";
-		go.AddComponent<SpriteRenderer>().sprite = Blank(name, 90, 70);
+		go.AddComponent<SpriteRenderer>().sprite = BlankSprite(name, 90, 70);
 		SpriteRenderer shine = Child<SpriteRenderer>(go, "Shine");
-		shine.sprite = Blank(name + "Shine", 90, 70);
+		shine.sprite = BlankSprite(name + "Shine", 90, 70);
 		shine.enabled = false;
 		Animator anim = go.AddComponent<Animator>();
 		anim.AddEvent("IsReadyJump", 0.3f, "AnimationEvent_ReadyToJumpCallback");
