@@ -47,28 +47,35 @@ public class StaminaItemsTests
 
 	// A second run on the same data with stamina 2 and the saved clocks 2000 s back: two points for
 	// the time closed (by the cpu clock, or by the system clock after a reboot moved the cpu clock
-	// back), the rest counted down, then the fifth point.
-	[Theory, InlineData(false), InlineData(true)]
-	public void SecondRun_RegainsStaminaForTheTimeClosed_ThenCountsDownToTheNext(bool rebooted)
+	// back), the rest counted down, then the fifth point. A cpu time saved as 0 or less (a phone
+	// restarted shortly before) is no new game either: the saved 2 are loaded, and the time the cpu
+	// clock counted since (here over three points) fills the rest.
+	[Theory, InlineData("cpu"), InlineData("rebooted"), InlineData("cpu at 0 or less")]
+	public void SecondRun_RegainsStaminaForTheTimeClosed_ThenCountsDownToTheNext(string clocks)
 	{
 		string path = ToMenu();
 		Host.Quit();
 		TestGame.Fresh(path);
 		DORVARAAbsoluteTime clock = DORVARAAbsoluteTime.Instance;
-		long cpu = rebooted ? clock.CurrentCUPTime() + 100000 : clock.CurrentCUPTime() - 2000;
+		long now = clock.CurrentCUPTime();
+		long cpu = clocks == "rebooted" ? now + 100000 : clocks == "cpu" ? now - 2000 : -3000;
 		Store.SetInt("user_power", 2);
 		Store.SetLong("prev_power_cpu_time", cpu);
 		Store.SetLong("prev_count_power_cpu_time", cpu);
 		Store.SetLong("prev_power_system_time", clock.GetTimeStamp(true) - 2000);
 		PlayerPrefs.Save();
+		TestGame.Fresh(path);
+		Assert.Equal(2, GlobalGameManager.Instance.UserPower);
 		ToMenu(path);
 		string screen = Host.Execute("show");
-		Assert.Equal(4, RedIcons(screen));
-		Assert.Matches("CountDownLabel \"11:[34]\\d\"", screen);
-		EngineHost.Step(60f, 1f);
-		Assert.Matches("CountDownLabel \"10:[34]\\d\"", Host.Execute("show"));
-		EngineHost.Step(660f, 1f);
-		screen = Host.Execute("show");
+		if (clocks != "cpu at 0 or less") {
+			Assert.Equal(4, RedIcons(screen));
+			Assert.Matches("CountDownLabel \"11:[34]\\d\"", screen);
+			EngineHost.Step(60f, 1f);
+			Assert.Matches("CountDownLabel \"10:[34]\\d\"", Host.Execute("show"));
+			EngineHost.Step(660f, 1f);
+			screen = Host.Execute("show");
+		}
 		Assert.Equal(5, RedIcons(screen));
 		Assert.DoesNotContain("CountDownLabel", screen);
 		Assert.Equal(5, Store.GetInt("user_power"));

@@ -498,6 +498,8 @@ public class GlobalGameManager : MonoBehaviour
         {
             _userPower = MaxUserPower;
             _isFirstStart = "not_first_start";
+            UserDefault.SetString(KEY_IS_FIRST_START, _isFirstStart);
+            UserDefault.Synchronize();
             SaveUserPower();
         }
     }
