@@ -194,7 +194,11 @@ public class MenuTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(8, EngineHost.LiveObjects().Count(o => o.name == "Cat(Clone)"));
 
-		Run("click SceneController.Retry", "wait 1", "tap", "wait 1.5");
+		// a tap under the success panel drops nothing, before or after Retry
+		Run("tap", "wait 1", "click SceneController.Retry", "wait 1");
+		Assert.Equal("0", Find("CurrentHeightLabel").GetComponent<UILabel>().text);
+		Assert.DoesNotContain(EngineHost.LiveObjects(), o => o.name == "Cat(Clone)");
+		Run("tap", "wait 1.5");
 		Assert.Equal("20", Find("CurrentHeightLabel").GetComponent<UILabel>().text);
 		Assert.Equal("HealthPointsFull", Find("HealthPoint_3").GetComponent<UISprite>().spriteName);
 		Assert.Single(EngineHost.LiveObjects(), o => o.name == "Cat(Clone)");

@@ -324,6 +324,7 @@ public class SceneController : MonoBehaviour {
 		mr.PicName = "Pisa";
 		// Pausing time freezes Update-driven sway and the camera. Panels shown after this have to
 		// animate on real time.
+		canProduceCat = false;
 		Time.timeScale = 0f;
 		playUIController.ShowSuccessPanel(mr);
 	}
