@@ -25,7 +25,7 @@ public class AdsTests
 		return path;
 	}
 
-	static void Travel()
+	internal static void Travel()
 	{
 		Host.Execute("click MenuController.GoToTravelMode");
 		Host.Execute("wait 1");

@@ -53,14 +53,14 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void EndlessStaysLockedBelowTenAndShopAndTestButtonsChangeNothing()
+	public void EndlessStaysLockedBelowTenAndTestButtonsChangeNothing()
 	{
 		Boot(achievements: 9);
 		Assert.False(Find("EndlessBtn").GetComponent<UIButton>().isEnabled);
 		Assert.Equal("endlessUnlockBtn", Find("EndlessBtn").GetComponent<UISprite>().spriteName);
 		Assert.True(Find("UnlockDescription").activeSelf);
 		Assert.Equal("button 'EndlessBtn' is disabled", Host.Execute("click EndlessBtn.OnClick"));
-		Run("click ShopBtn.OnClick", "click TestPillAddBtn.OnClick", "click TestGotoBufferSceneBtn.OnClick", "wait 1");
+		Run("click TestPillAddBtn.OnClick", "click TestGotoBufferSceneBtn.OnClick", "wait 1");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.True(Find("TravelBtn").activeInHierarchy);
 		Assert.Equal(3, GlobalGameManager.Instance.RebornPillCount);

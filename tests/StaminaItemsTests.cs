@@ -129,6 +129,33 @@ public class StaminaItemsTests
 		Host.Quit();
 	}
 
+	// The shop (job 25): a tap on item 2's row buys it through billing (paid only by this test's own
+	// call); the table reloads with the row greyed, untappable and showing the time left, and the
+	// next chapter starts with five lives.
+	[Fact]
+	public void ShopRowTap_BuysTheItem_GreysItsRow_AndTheItemIsInForce()
+	{
+		ToMenu();
+		Host.Execute("click ShopBtn.OnClick");
+		Host.Execute("wait 1");
+		PaymentManager.TestPaysNextPurchases = true;
+		try {
+			Host.Execute("click 001.OnClick");
+		} finally {
+			PaymentManager.TestPaysNextPurchases = false;
+		}
+		Assert.Contains("\"is_allready_buy\"", Store.GetString(ItemConfigSwitchPlatform.Instance.ItemIds.ItemId2));
+		GameObject row = GameObject.Find("001");
+		Assert.Equal(Color.gray, row.GetComponent<UISprite>().color);
+		Assert.False(row.GetComponent<BoxCollider>().enabled);
+		Assert.Contains("NameLabel \"增加两条生命\"\n      DictLabel \"  剩余 7 天 0 小时\"", Host.Execute("show"));
+		Host.Execute("click BackBtn.OnClick");
+		Host.Execute("wait 1");
+		AdsTests.Travel();
+		Assert.Equal(5, Host.Execute("show").Split("Heart").Length - 1);
+		Host.Quit();
+	}
+
 	[Fact]
 	public void TimedItem_ShowsItsTimeLeft_AndIsDroppedAfterSevenDays()
 	{

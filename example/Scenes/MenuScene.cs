@@ -53,14 +53,6 @@ public static class MenuScene
 		return music;
 	}
 
-	static GameObject Panel(GameObject parent, string name)
-	{
-		GameObject panel = Obj(name, parent);
-		panel.AddComponent<UIPanel>();
-		panel.SetActive(false);
-		return panel;
-	}
-
 	static GameObject PowerBar(GameObject root)
 	{
 		GameObject bar = Obj("PowerContainer", root);
@@ -143,13 +135,7 @@ public static class MenuScene
 	{
 		GameObject panel = Panel(root, "GameCenterPanel");
 		GameCenterPanelController center = panel.AddComponent<GameCenterPanelController>();
-		DORVARATableViewController table = Child<DORVARATableViewController>(panel, "TableView");
-		table.dataSource = table.gameObject.AddComponent<DORVARAAdsDataSource>();
-		table.grid = Child<UIGrid>(table.gameObject, "Grid");
-		table.grid.arrangement = UIGrid.Arrangement.Vertical;
-		table.grid.cellHeight = 120f;
-		table.cellPrefab = GameCenterCell();
-		center.tableViewController = table;
+		center.tableViewController = Table<DORVARAAdsDataSource>(panel, "TableView", 120f, GameCenterCell());
 		center.ErrorContainer = Obj("GameCenterError", panel);
 		Label(center.ErrorContainer, "GameCenterErrorLabel", "加载失败");
 		Button(center.ErrorContainer, "GameCenterRetryBtn", "retry_btn", center, "ReTryLoadAdsItems");

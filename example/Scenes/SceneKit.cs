@@ -54,6 +54,28 @@ public static class SceneKit
 		return button;
 	}
 
+	/// <summary>A full-screen panel, hidden until opened.</summary>
+	public static GameObject Panel(GameObject parent, string name)
+	{
+		GameObject panel = Obj(name, parent);
+		panel.AddComponent<UIPanel>();
+		panel.SetActive(false);
+		return panel;
+	}
+
+	/// <summary>A list view: its data source, a vertical grid of rows cellHeight apart, and the row
+	/// prefab.</summary>
+	public static DORVARATableViewController Table<TSource>(GameObject parent, string name, float cellHeight, GameObject cellPrefab) where TSource : DORVARATableViewDataSource
+	{
+		DORVARATableViewController table = Child<DORVARATableViewController>(parent, name);
+		table.dataSource = table.gameObject.AddComponent<TSource>();
+		table.grid = Child<UIGrid>(table.gameObject, "Grid");
+		table.grid.arrangement = UIGrid.Arrangement.Vertical;
+		table.grid.cellHeight = cellHeight;
+		table.cellPrefab = cellPrefab;
+		return table;
+	}
+
 	/// <summary>A blank picture of the size in pixels, 100 pixels a world unit.</summary>
 	public static UnityEngine.Sprite BlankSprite(string name, int width, int height)
 	{

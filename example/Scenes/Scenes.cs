@@ -11,5 +11,6 @@ public static class Scenes
 		EngineHost.RegisterScene("ChapterScene", ChapterMapScene.Build);
 		EngineHost.RegisterScene("TravelMode", TravelModeScene.Build);
 		EngineHost.RegisterScene("TestScene", PrototypeScene.Build);
+		EngineHost.RegisterScene("ShopScene", ShopScene.Build);
 	}
 }

@@ -84,7 +84,7 @@ namespace DORVARA.Payment
             if (Info.IsTimeAstrict)
             {
                 long passTime = ItemStatusMannager.Instance.GetItemExpireTime(Info.ItemId);
-                if (passTime > 0)
+                if (passTime >= 0)
                 {
                     long leftTime = Info.AstrictTime - passTime;
                     _cell.DictLabel.text = "  剩余 " + (leftTime / SECONDS_PER_DAY) + " 天 " + (leftTime % SECONDS_PER_DAY / 3600) + " 小时";
