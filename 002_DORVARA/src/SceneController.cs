@@ -322,9 +322,9 @@ public class SceneController : MonoBehaviour {
 		mr.Message = "Example Message Hello!";
 		mr.StarNumber = 2;
 		mr.PicName = "Pisa";
+		canProduceCat = false;
 		// Pausing time freezes Update-driven sway and the camera. Panels shown after this have to
 		// animate on real time.
-		canProduceCat = false;
 		Time.timeScale = 0f;
 		playUIController.ShowSuccessPanel(mr);
 	}
