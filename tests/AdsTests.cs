@@ -137,6 +137,23 @@ public class AdsTests
 		}
 	}
 
+	[Fact]
+	public void FullScreenAdListWithAnEntryLackingAKey_EndsInTheFailCallback()
+	{
+		Boot();
+		try {
+			GameServer.AddAd(new Dictionary<string, object> { { "ad_id", "2" }, { "ad_name", "半条广告" }, { "ad_pic_url", "/ad/pic/big_2_" } });
+			string failed = null;
+			AdSDK.Instance.InitTableScreenAd(list => failed = "", msg => failed = msg);
+			Host.Execute("wait 0.1");
+			Assert.Contains("Failed to initialize", failed);
+			Assert.Empty(EngineHost.Exceptions);
+		} finally {
+			Host.Quit();
+			GameServer.Reset();
+		}
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]

@@ -1,6 +1,8 @@
 // The foundations every job uses: the two save stores, the clock, the config, HTTP to the server,
 // notifications and delayed tasks.
 using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 using DORVARA;
 using DORVARA.Server;
@@ -91,6 +93,16 @@ public class FoundationTests
 			Assert.Equal("1 0.00", Rank("alice", 50f));
 			Assert.Equal("1 50.00", Rank("bob", 100f));
 			Assert.Equal("2 0.00", Rank("alice", 30f));
+			// a fractional score on a device whose locale writes a decimal comma
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			comma.NumberFormat.NumberDecimalSeparator = ",";
+			CultureInfo.CurrentCulture = comma;
+			try {
+				Assert.Equal("2 33.33", Rank("carol", 75.5f));
+			} finally {
+				CultureInfo.CurrentCulture = culture;
+			}
 		} finally {
 			GameServer.Stop();
 		}
@@ -101,11 +113,39 @@ public class FoundationTests
 		string answer = null;
 		new RankService().RequestRank(user, score, ProjectConfig.RankRegKey(), ProjectConfig.RankName(),
 			(rank, rate) => answer = rank + " " + rate, error => answer = "error: " + error);
-		for (int i = 0; i < 250 && answer == null; i++) {
+		Await(() => answer != null);
+		return answer;
+	}
+
+	static void Await(System.Func<bool> done)
+	{
+		for (int i = 0; i < 250 && !done(); i++) {
 			Thread.Sleep(20);
 			EngineHost.Frame(0.02f);
 		}
-		return answer;
+	}
+
+	[Fact]
+	public void HttpService_Reused_SendsEachNewRequestAndReportsItsReplyOnce()
+	{
+		TestGame.Fresh();
+		GameServer.Start();
+		try {
+			HttpService http = new HttpService();
+			List<string> replies = new List<string>();
+			foreach (string[] entry in new[] { new[] { "alice", "50" }, new[] { "bob", "100" } }) {
+				Hashtable form = new Hashtable { { "user_id", entry[0] }, { "rank_score", entry[1] } };
+				int before = replies.Count;
+				http.Request(Config.ServerName + "/custom_rank/", form, "POST", response => replies.Add(response.Text));
+				Await(() => replies.Count > before);
+				EngineHost.Step(0.5f);
+			}
+			Assert.Equal(2, replies.Count);
+			Assert.Contains("\"rate\":\"0.00\"", replies[0]);
+			Assert.Contains("\"rate\":\"50.00\"", replies[1]);
+		} finally {
+			GameServer.Stop();
+		}
 	}
 
 	class Observer : MonoBehaviour

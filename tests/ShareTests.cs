@@ -109,7 +109,7 @@ public class ShareTests
 	{
 		QQRank got = null;
 		QQService.GetFriendRank("uid-" + openId, score, rank => got = rank, msg => Assert.Fail(msg));
-		Host.Execute(Phone + "QQLoginSuccess {\"ret\":0,\"openid\":\"" + openId + "\",\"access_token\":\"t\"}");
+		Host.Execute(Phone + "QQLoginSuccess {\"ret\":0,\"openid\":\"" + openId + "\",\"access_token\":\"token-" + openId + "\"}");
 		Host.Execute("wait 0.1");
 		return got;
 	}
@@ -121,7 +121,18 @@ public class ShareTests
 		DORVARA.Server.GameServer.Reset();
 		Assert.False(QQService.HasLogin());
 		FriendRank("B", "300");
-		QQRank rank = FriendRank("A", "120.5");
+		// the login's access token is not written to the log
+		StringWriter log = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(log);
+		QQRank rank;
+		try {
+			rank = FriendRank("A", "120.5");
+		} finally {
+			System.Console.SetOut(console);
+		}
+		Assert.Contains("/penguin/", log.ToString());
+		Assert.DoesNotContain("token-A", log.ToString());
 		Assert.Equal("Unity_QQLogin", LastCall().Method);
 		Assert.Equal(new[] { "B", "A" }, rank.items.Select(i => i.openId));
 		Assert.Equal(new[] { false, true }, rank.items.Select(i => i.IsMe));

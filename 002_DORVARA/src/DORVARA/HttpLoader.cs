@@ -47,7 +47,7 @@ namespace DORVARA{
     public event EventHandler<LoadProgressEventArgs> LoadProgress;
     #endregion
 
-    protected HttpRequest Request{
+    protected internal HttpRequest Request{
       get{ return request; }
       set{ request = value; }
     }

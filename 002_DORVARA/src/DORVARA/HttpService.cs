@@ -104,13 +104,16 @@ namespace DORVARA{
       if (onServiceWillRequestHandler != null) {
         onServiceWillRequestHandler (this, request);
       }
-      // A loader is created only once and stays bound to its first request. A reused service also
-      // adds its handlers again, so a reply would be reported more than once.
+      // A loader is created once and is handed each new request; its handlers are attached once,
+      // so a reused service reports each reply once.
       if (httpLoader == null) {
         //default loader
         httpLoader = new UniWebHttpLoader (request);
       }
+      httpLoader.Request = request;
       //register event
+      httpLoader.LoadCompleted -= OnLoadConmpleted;
+      httpLoader.LoadError -= OnLoadError;
       httpLoader.LoadCompleted += OnLoadConmpleted;
       httpLoader.LoadError += OnLoadError;
       // Start may finish later, on UniWeb's callback. The did-request handler below fires after
@@ -146,8 +149,8 @@ namespace DORVARA{
 
   #region service plugins
   /// <summary>
-  /// Logs each request's URL and parameters, plus the response status and body or the error. Bodies
-  /// may hold user data.
+  /// Logs each request's URL and parameter names (not their values, which may hold tokens), plus
+  /// the response status and body or the error. Bodies may hold user data.
   /// </summary>
   public class HttpRequestLogPlugin:HttpServicePlugin{
     public HttpRequestLogPlugin ()
@@ -164,7 +167,7 @@ namespace DORVARA{
     public void OnServiceWillRequest(HttpService service,HttpRequest request){
       WellaDex.Log(request.Method + " " + request.FinalUrl);
       if(request.Paramters != null){
-        var paramterJson = MiniJSON.Json.Serialize (request.Paramters);
+        var paramterJson = MiniJSON.Json.Serialize (new ArrayList (request.Paramters.Keys));
         WellaDex.Log("params:" + paramterJson);
       }
     }

@@ -131,7 +131,7 @@ namespace DORVARA
                 // Builds a new delegate on each read. It reads the static request fields when it
                 // runs, not when it is created.
                 return new System.Action<string>((string userInfoJsonString) => {
-                    WellaDex.Log("====qq login info:==" + userInfoJsonString);
+                    WellaDex.Log("====qq login info received==");
                     // A missing "openid" or "access_token" key yields null, which is sent as-is.
                     // Input that does not parse to a JSON object throws here.
                     IDictionary userJson = (IDictionary)Json.Deserialize(userInfoJsonString);

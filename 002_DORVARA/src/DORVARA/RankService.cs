@@ -13,12 +13,11 @@ namespace DORVARA
 
         }
         /// <summary>
-        /// float.ToString() follows the current culture, so 12.5 may be sent as "12,5" on some
-        /// locales.
+        /// The score is sent with a dot as the decimal separator, whatever the device's locale.
         /// </summary>
         public void RequestRank(string userIdentifier, float score, string regKey, string rankName, Action<long, string> succCallback, Action<string> errorCallback)
         {
-            RequestRank(userIdentifier, score.ToString(), regKey, rankName, succCallback, errorCallback);
+            RequestRank(userIdentifier, score.ToString(System.Globalization.CultureInfo.InvariantCulture), regKey, rankName, succCallback, errorCallback);
         }
 
         /// <summary>

@@ -334,7 +334,7 @@ namespace DORVARA.Server {
 			string scoreText = form["rank_score"];
 			double score;
 			if (string.IsNullOrEmpty(user) || scoreText == null ||
-			    !double.TryParse(scoreText.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out score)) {
+			    !double.TryParse(scoreText, NumberStyles.Float, CultureInfo.InvariantCulture, out score)) {
 				return Error(1, "user_id and a numeric rank_score are needed");
 			}
 			bool reverse = form["rank_reverse"] == "1";

@@ -67,10 +67,10 @@ namespace DORVARA.AdSDK
 					}
 					string ads = jsonObject ["ads"].ToString ();
 					string deCryptData = AdSdkUtil.DecryptFromBase64 (ads, _adsSDKInfo.EncryptKey);
-					// The list text is cached before it is parsed, so it is stored even if
-					// building the list throws.
-					BigAdDataInCache(deCryptData);
+					// The list text is cached only after it is parsed, so a list that fails to
+					// build is not stored.
 					BigAdInfoList = CheckAdDataUpgrade(deCryptData);
+					BigAdDataInCache(deCryptData);
 					BigAdInfoData data = BigAdInfoData.Inctance ;
 					data.BigAsInfoList = BigAdInfoList;
 					// Must follow the list assignment, because the CurrentAdIndex setter reads
@@ -80,9 +80,9 @@ namespace DORVARA.AdSDK
 					if(successAction!=null){
 						successAction(BigAdInfoList);
 					}
-				}catch ( System.NullReferenceException e){
+				}catch ( System.Exception e){
 
-					// Only a NullReferenceException is turned into a failAction call here.
+					// A malformed answer (a missing key, say) is turned into a failAction call here.
 					WellaDex.LogWarning(" AD SDK Failed to initialize  ");
 					if(failAction!=null){
 						failAction (
