@@ -114,6 +114,22 @@ public class ComboTutorialAchievementTests
 		Host.Quit();
 	}
 
+	// A game over under the bonus panel closes it at once: its mask and its particles go with it.
+	[Fact]
+	public void ABonusPanelClosedAtOnce_TakesItsMaskAndParticlesWithIt()
+	{
+		Start(true);
+		TimedTaps(2);
+		Glm.comboPowerBarController.IncreasePower(1500f - Glm.comboPowerBarController.GetCurrentPower());
+		Run(new[] { "click BonusButton.OnClick", "wait 0.1" });
+		Assert.True(MaskUtil.Instance.gameObject.activeSelf);
+		Glm.bonusPanelController.CloseImmediately();
+		Host.Execute("wait 1");
+		Assert.False(MaskUtil.Instance.gameObject.activeSelf);
+		Assert.False(Glm.bonusPanelController.ParticleObject.activeSelf);
+		Host.Quit();
+	}
+
 	[Fact]
 	public void TheTutorialGuidesThreeJumps_AndIsDoneAfterTheFirstBonusRound()
 	{
@@ -125,7 +141,13 @@ public class ComboTutorialAchievementTests
 		Run(new[] { "click NewGuidePanelController.NextClicked", "wait 2" });
 		Assert.True(Active("UI Root/NewGuidePanel/Page1"));
 		Assert.True(Glm.IsGamePaused);
-		Run(TutorialToPage4.Skip(1));
+		// the bonus guide's mask takes taps for its first half second
+		Run(TutorialToPage4.Skip(1).Take(9));
+		BoxCollider mask = GameObject.Find("UI Root/GuideBonus").GetComponent<GuideBonusController>().MaskBoxCollder;
+		Run(new[] { "wait 0.3" });
+		Assert.True(mask.enabled);
+		Run(TutorialToPage4.Skip(10));
+		Assert.False(mask.enabled);
 		Assert.Equal(6, Glm.LandedCatCount);
 		Assert.True(GlobalGameManager.Instance.IsBonusGuide);
 		Assert.True(Active("UI Root/NewGuidePanel/Page4"));

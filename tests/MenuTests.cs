@@ -1,6 +1,7 @@
 // The menu, its music, the guide pages, the endless info panel and the prototype scene, driven
 // through the host from the program's start.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -202,6 +203,12 @@ public class MenuTests
 		Assert.Equal("20", Find("CurrentHeightLabel").GetComponent<UILabel>().text);
 		Assert.Equal("HealthPointsFull", Find("HealthPoint_3").GetComponent<UISprite>().spriteName);
 		Assert.Single(EngineHost.LiveObjects(), o => o.name == "Cat(Clone)");
+		// the new run sways from the base range, not the last run's
+		SceneController sc = Find("SceneController").GetComponent<SceneController>();
+		Assert.Equal(sc.BaseRotationRange, typeof(SceneController).GetField("rotationRange", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sc));
+		// the Retry notification starts over as well
+		NotificationCenter.DefaultCenter.PostNotification(sc, SceneController.SCENECONTROLLER_NOTIFICATION_RETRY);
+		Assert.Equal("0", Find("CurrentHeightLabel").GetComponent<UILabel>().text);
 		Assert.Empty(EngineHost.Exceptions);
 		Host.Quit();
 	}

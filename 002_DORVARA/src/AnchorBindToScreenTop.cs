@@ -12,9 +12,10 @@ public class AnchorBindToScreenTop : MonoBehaviour {
 	void Start () {
     tr = transform;
 
-    // Taken once at start, so the offset does not follow later screen or camera size changes.
+    // Taken once at start, as the screen top's height above the camera, so the offset does not
+    // follow later screen or camera size changes.
     Vector3 screenHeightInWorld = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
-    deltaYFromCamera = screenHeightInWorld.y;
+    deltaYFromCamera = screenHeightInWorld.y - Camera.main.transform.position.y;
 	}
 
   private Vector3 CalculateCurrentPosition() {

@@ -86,10 +86,12 @@ public class BackgroundManagerController : MonoBehaviour {
 				currentBackgroundPositionY=cameraMoveTarget+currentDistance;
 				currentCameraY=cameraMoveTarget;
 				float difference=currentCameraY-previousCameraY;			
-				// If the camera target has not changed, moveTime is zero and the resulting speed
-				// is infinite or NaN.
+				// If the camera target has not changed, moveTime is zero and the speed of the last
+				// move is kept.
 				float moveTime=difference/cameraMoveSpeed;			
-				moveSpeed=Mathf.Abs((currentBackgroundPositionY-background.transform.position.y)/moveTime);
+				if(moveTime!=0){
+					moveSpeed=Mathf.Abs((currentBackgroundPositionY-background.transform.position.y)/moveTime);
+				}
 				
 				if(background.transform.position.y>currentBackgroundPositionY){
 					moveUp=false;

@@ -57,9 +57,9 @@ public class GameCenterPanelController:MonoBehaviour
 	public void GameOver(System.Action action)
 	{
         GameOver();
-        // Without the iOS paid flag the callback runs at once. It is also stored, so closing the
-        // panel later runs it again.
-        if(!ProjectConfig.UseIOSPaidVersion && action != null)
+        // When this game over does not open the panel (no iOS paid flag, or not a third play) the
+        // callback runs at once. It is also stored, so closing the panel later runs it again.
+        if((!ProjectConfig.UseIOSPaidVersion || playTimes % 3 != 0) && action != null)
         {
             action.Invoke();
         }

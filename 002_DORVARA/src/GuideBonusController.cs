@@ -30,8 +30,8 @@ public class GuideBonusController : MonoBehaviour {
     void Update() {
         if (_waitTime < _interval)
         {
-            // This adds the time since Start, not the time since the last frame.
             _waitTime += RealTime.time - _prevTime;
+            _prevTime = RealTime.time;
         }
 
         if (_isShowCollder && _waitTime >= _interval)

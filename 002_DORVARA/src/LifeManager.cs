@@ -10,8 +10,8 @@ public class LifeManager : MonoBehaviour {
     int totalPower = 3;
 
     /// <summary>
-    /// Lives above the sprite count are clamped to it, but totalPower keeps the unclamped value, so
-    /// later loops over totalPower can run past the array.
+    /// Lives above the sprite count are clamped to it, and totalPower keeps the clamped value, so
+    /// later loops over totalPower stay inside the array.
     /// </summary>
     public void SetTotalLives(int total) {
 
@@ -25,6 +25,7 @@ public class LifeManager : MonoBehaviour {
         }
 
         powerLeft = total;
+        totalPower = total;
         for (int i = 0; i < spriteTotal; i++) {
             if (i < total) {
                 powerSprites[i].SetActive(true);

@@ -48,10 +48,12 @@ public class NewBonusPanelController : MonoBehaviour {
         MaskUtil.Instance.ShowMask();
         TweenAnimationReset();
         System.Action func = delegate {
-            this.ParticleObject.SetActive(true);
+            if (isShowing) {
+                this.ParticleObject.SetActive(true);
+            }
         };
         // The particles turn on 0.6 seconds after the panel opens, so they start after the reset
-        // tweens rather than with them.
+        // tweens rather than with them; a panel closed by then keeps them off.
         TaskUtil.Instance.Execute(func, 0.6f, false);
         this.gameObject.SetActive(true);
 
@@ -125,6 +127,8 @@ public class NewBonusPanelController : MonoBehaviour {
     public void CloseImmediately() {
         isShowing = false;
         this.gameObject.SetActive(false);
+        this.ParticleObject.SetActive(false);
+        MaskUtil.Instance.CloseMask();
     }
 
     void TweenAnimationReset() {

@@ -46,13 +46,13 @@ public class Parallax : MonoBehaviour {
 	void VerticalParallax() {		
 		Vector3 pos = gameObject.transform.position;		
 		if (FollowCamera) {			
-			// The fixed term is the starting distance from the camera, not the starting position,
-			// so the object jumps on the first frame unless the camera started at 0.
-			pos.y = (Camera.main.transform.position.y - originalPosition.y)/Offset +yDistance;
+			// The fixed term is the object's starting position, so it stays in place until the
+			// camera moves.
+			pos.y = (Camera.main.transform.position.y - originalPosition.y)/Offset +originalParallaxPosition.y;
 			transform.position = pos;			
 		}
 		else {			
-			pos.y = (originalPosition.y - Camera.main.transform.position.y)/Offset + yDistance;
+			pos.y = (originalPosition.y - Camera.main.transform.position.y)/Offset + originalParallaxPosition.y;
 			transform.position = pos;
 		}
 		
@@ -62,11 +62,11 @@ public class Parallax : MonoBehaviour {
 		
 		Vector3 pos = this.transform.position;		
 		if (FollowCamera) {
-			pos.x = (Camera.main.transform.position.x - originalPosition.x)/Offset + xDistance;
+			pos.x = (Camera.main.transform.position.x - originalPosition.x)/Offset + originalParallaxPosition.x;
 			transform.position = pos;			
 		}
 		else {			
-			pos.x = (originalPosition.x - Camera.main.transform.position.x)/Offset + xDistance;
+			pos.x = (originalPosition.x - Camera.main.transform.position.x)/Offset + originalParallaxPosition.x;
 			transform.position = pos;
 		}
 		

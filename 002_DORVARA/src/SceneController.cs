@@ -19,6 +19,7 @@ public class SceneController : MonoBehaviour {
 	void Start(){
 
 		playUIController = PlayUI.GetComponent<PlayUIController>();
+		InitNoticatioObserver();
 		TestOnEndlessEndPanel();
 	
 	}
@@ -358,10 +359,12 @@ public class SceneController : MonoBehaviour {
 
 			Destroy(CatList[i]);
 		}
-		// The list is rebuilt here, but totalDifference, highBouns and rotation range keep their
-		// values into the next run.
+		// The list is rebuilt and the sway built up by the last run is cleared, so the next run
+		// starts from the base rotation range.
 		CatList = new List<GameObject>();
 		catCount = 0;
+		totalDifference = 0;
+		highBouns = 0;
 		Time.timeScale = 1f;
 		
 		// The drop is re-enabled after a delay so the tap that pressed Retry does not also drop a

@@ -212,7 +212,9 @@ public class ShowSuccessPanelController : MonoBehaviour {
 			particle.Simulate(UnpauseParticleSystem._UnpauseParticledeltaTime, withChildren: false, restart: true);
 			particle.Play();
 		}
-		scoresLable.text =	(int.Parse(scoresLable.text) + int.Parse(lifeRewardScore)).ToString();		
+		// lastScore already holds the life reward, so a heart that lands after the count-up adds
+		// nothing past it.
+		scoresLable.text =	Mathf.Min(int.Parse(scoresLable.text) + int.Parse(lifeRewardScore), lastScore).ToString();		
 	}
 
 

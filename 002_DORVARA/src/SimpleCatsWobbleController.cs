@@ -271,12 +271,12 @@ public class SimpleCatsWobbleController: CatsWobbleController {
   public override void ShowCatCombo() {
 
     if(catFromPreviousCatDistanceList != null) {
-      // Walks down from the top cat and stops at the first gap of 1 or more, so only the unbroken
-      // run of close landings plays the combo animation.
+      // Walks down from the top cat and stops at the first gap of 1 or more either way, so only the
+      // unbroken run of close landings plays the combo animation.
       for(int i=catFromPreviousCatDistanceList.Count - 1; i>=0; i--) {
         float deltaX = catFromPreviousCatDistanceList[i];
 
-        if(deltaX < 1) {
+        if(Mathf.Abs(deltaX) < 1) {
           GameObject catObject = catObjList[i];
           catObject.GetComponent<Animator>().Play("CatCombo");
         } else {

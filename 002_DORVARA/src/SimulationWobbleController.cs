@@ -14,7 +14,7 @@ public class SimulationWobbleController: CatsWobbleController {
 
   private float totalDelta = 0;
 
-  private GameObject wobbleAnchor;
+  public GameObject wobbleAnchor;
 
   private float wobbleTimer = 0.0f;
 
@@ -30,7 +30,7 @@ public class SimulationWobbleController: CatsWobbleController {
       tr = transform;
     }
 
-    // wobbleAnchor is never assigned here, so it must be set before the first Update.
+    // wobbleAnchor is set in the scene, like the anchors of SimpleCatsWobbleController.
     Transform anchorTr = wobbleAnchor.transform;
     float amplitude = Mathf.Sin(wobbleTimer*wobbleSpeed)*wobbleAmplitude;
     float distance = Vector3.Distance(tr.position, anchorTr.position);

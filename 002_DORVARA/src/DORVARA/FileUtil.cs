@@ -7,7 +7,7 @@ namespace DORVARA {
     {
       // Throws if the file is missing. The using block disposes the reader and its stream even on
       // error.
-      using (StreamReader sr = new StreamReader (new FileStream (filePath, FileMode.Open))) {
+      using (StreamReader sr = new StreamReader (new FileStream (filePath, FileMode.Open, FileAccess.Read))) {
         string text = sr.ReadToEnd ();
         return text;
       }

@@ -32,8 +32,8 @@ namespace DORVARA.AdSDK
             Vector3 scale = gameObject.transform.localScale;
             // Multiplies onto the existing scale, so any scale set in the editor is kept as a
             // factor.
-            scale.x = scale.x * (screenWidth / textureW);
-            scale.y = scale.y * (screenHeight / textureH);
+            scale.x = scale.x * ((float)screenWidth / textureW);
+            scale.y = scale.y * ((float)screenHeight / textureH);
             gameObject.transform.localScale = scale;
             Vector3 position = gameObject.transform.localPosition;
             // Only x and y are reset; z stays as it was, which keeps its draw depth.
