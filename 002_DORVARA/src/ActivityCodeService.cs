@@ -6,8 +6,7 @@ using DORVARA;
 using UnityEngine;
 
 /// <summary>
-/// Gift-code calls to the game server. Each reports through either success or fail, or only logs a
-/// warning when the body is not a JSON object.
+/// Gift-code calls to the game server. Each reports through either success or fail.
 /// </summary>
 public class ActivityCodeService{
 
@@ -24,8 +23,7 @@ public class ActivityCodeService{
 		param.Add ("locale", Config.Locale);
         svr.Request (Config.ServerName + "/cdkeys/availabel/query/", param, HttpRequest.GET, (response) => {
             try{
-                // A non-object or unparsable body gives null here and takes the warning branch
-                // below, with neither callback called.
+                // A non-object or unparsable body gives null here and is reported to fail below.
                 var data = (IDictionary)Json.Deserialize (response.Text);
                 if (data != null) {
                     // A missing "status" key unboxes null and throws NullReferenceException, which
@@ -40,6 +38,10 @@ public class ActivityCodeService{
                     }
                 }else{
                     Debug.LogWarning("active code server response error:" + response.Text);
+                    if (fail != null)
+                    {
+                        fail("get act codes config error");
+                    }
                 }
             }catch(NullReferenceException){
                 if (fail != null)

@@ -8,8 +8,8 @@ public class BackgroundMusicManager : MonoBehaviour {
 	private int playIndex;
 	private AudioClip backgroundMusicClip;
 
-	// Use this for initialization
-	void Start () {
+	// Read in Awake, before any other script's Start can call InitBackgroundMusic.
+	void Awake () {
 		isMuteMode = GlobalGameManager.Instance.IsMuteMode;
 	}
 	

@@ -12,7 +12,8 @@ public class CatRewardTipController : MonoBehaviour
         rewardCountLabel.text = "奖励x" + count;
         rewardTipContainer.SetActive(true);
 
-        // Each call starts its own close timer, so an earlier timer can hide a tip shown later.
+        // An earlier close timer is stopped first, so each tip stays up its full two seconds.
+        StopAllCoroutines();
         StartCoroutine(CloseDelay(2.0f));
     }
 

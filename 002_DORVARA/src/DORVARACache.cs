@@ -65,8 +65,8 @@ using DORVARA;
 			if (string.IsNullOrEmpty (jsonString)) {
 				WellaDex.Log ("AD SDK content is null");
 			} else {
-				// The file must hold a JSON object; any other content leaves jsonIdict null.
-				jsonIdict = Json.Deserialize (jsonString) as Dictionary<string, object>;
+				// The file must hold a JSON object; any other content keeps the empty dictionary.
+				jsonIdict = (Json.Deserialize (jsonString) as Dictionary<string, object>) ?? jsonIdict;
 				WellaDex.Log ("AD SDK Initialize the success");
 			}
 		}
@@ -246,14 +246,16 @@ using DORVARA;
 			
 			try {
 				
-				// false overwrites the existing file. Errors are logged, not thrown.
-				StreamWriter writer = new StreamWriter (filePath, false);
-				// write json into file				
-				writer.Write (content);
-				// Brush to disk
-				writer.Flush ();
-				// close the stream
-				writer.Close ();
+				// false overwrites the existing file. Errors are logged, not thrown; the writer is
+				// closed either way.
+				using (StreamWriter writer = new StreamWriter (filePath, false)) {
+					// write json into file
+					writer.Write (content);
+					// Brush to disk
+					writer.Flush ();
+					// close the stream
+					writer.Close ();
+				}
 				WellaDex.Log (" AD SDK - Save the file successfully  ");
 
 				
@@ -281,11 +283,12 @@ using DORVARA;
 				return false;
 			}
 			try {
-				FileStream stream = File.Create (path);
-				int length = content.Length;
-				stream.Write (content, 0, length);
-				stream.Close ();
-				stream.Dispose ();
+				using (FileStream stream = File.Create (path)) {
+					int length = content.Length;
+					stream.Write (content, 0, length);
+					stream.Close ();
+					stream.Dispose ();
+				}
 				WellaDex.Log (" AD SDK - create the file successfully ");
 				return true;
 			} catch (Exception e) {

@@ -65,9 +65,10 @@ public class GameCenterCellRander:DORVARATableViewCellRender
 			(response) =>{
                 cache.SetKeyValue<string>(item.appId + "_icon_url", item.appIconUrl);
                 cache.Synchronize();
-				// The callback writes to this cell's texture. If the cell is reused for another
-				// row before it finishes, the texture may belong to the wrong app.
-				appIcon.mainTexture = DORVARAImageFileService.ReadImage(item.appIcon);				
+				// The callback writes to this cell's texture only if the cell still shows this
+				// app; a cell reused for another row keeps that row's icon.
+				if(this.missionItem == item)
+					appIcon.mainTexture = DORVARAImageFileService.ReadImage(item.appIcon);				
 			},
 			(msg) =>{
 				Debug.Log(msg);
@@ -82,9 +83,8 @@ public class GameCenterCellRander:DORVARATableViewCellRender
 	
 	public void ClickButton()
 	{
-		// This reads only drawStatus. A mission with no reward and a non-zero status still goes to
-		// the claim branch.
-		if(this.missionItem.drawStatus == 0)
+		// The same rule as the button's label: no reward, or drawStatus 0, is a download.
+		if(this.missionItem.reward == null || this.missionItem.drawStatus == 0)
 		{
 			downloadBtn.GetComponentInChildren<UILabel>().text = "下载中";
 			downloadBtn.isEnabled = false;

@@ -37,10 +37,13 @@ public class MenuController : MonoBehaviour
 		GameAdsManager.Init (() => {
 			DORVARA.AdSDK.AdSDK instance = DORVARA.AdSDK.AdSDK.Instance;
 			instance.GetAdMissionsFromRemoteButFilterInstalledApp (missions => {
-				// Cleared first so a failed or empty fetch leaves the button hidden.
+				// Cleared first so an empty fetch hides the button.
 				GameAdsManager.IsShowDORVARAAdsBtn = false;
-				if (missions.Count <= 0)
+				if (missions.Count <= 0) {
+					if (GameCenterBtn != null)
+						GameCenterBtn.SetActive (false);
 					return;
+				}
 
 				GameAdsManager.IsShowDORVARAAdsBtn = true;
 				// The callback can arrive after this menu's scene has unloaded, so the button

@@ -29,9 +29,8 @@ public class PingPongMove : MonoBehaviour
 		
 		tr.position = oPos + new Vector3(offset, 0, 0);
 		
-		// Wrapping to 0, not subtracting 2π, drops the overshoot and can cause a small jump each
-		// cycle.
+		// Subtracting 2π keeps the overshoot, so the sway runs on without a jump each cycle.
 		if(totalFac > Mathf.PI * 2)
-			totalFac = 0;
+			totalFac -= Mathf.PI * 2;
 	}
 }

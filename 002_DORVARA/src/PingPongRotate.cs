@@ -36,11 +36,11 @@ public class PingPongRotate : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Reset is also an editor callback, where tr may not have been set yet.
+	/// Reset is also an editor callback, where tr may not have been set yet, so it uses transform.
 	/// </summary>
 	void Reset()
 	{
-		tr.rotation = Quaternion.identity;
+		transform.rotation = Quaternion.identity;
 	}
 	
 	void SetSwingAngle(float angle)

@@ -86,7 +86,7 @@ public class ProducerSwinger : MonoBehaviour {
     }
 
     void Reset() {
-        tr.rotation = Quaternion.identity;
+        transform.rotation = Quaternion.identity;
     }
 
     void SetSwingAngle(float angle) {

@@ -295,7 +295,8 @@ public class ShowSuccessPanelController : MonoBehaviour {
 	IEnumerator ShowAchievementInfo(){
 		// Banners are shown in ascending id order, 0.8 s apart on real time.
 		ChapterManager.GetInstance().currentFinishedAchieveList.Sort();
-		foreach(int id in ChapterManager.GetInstance().currentFinishedAchieveList){
+		// A copy is walked, so a share that refills the list meanwhile does not break this loop.
+		foreach(int id in ChapterManager.GetInstance().currentFinishedAchieveList.ToArray()){
 			currentIdOfAchieveToShow = id;
 
 			Debug.Log("currentIdOfAchieveToShow:   "+currentIdOfAchieveToShow);

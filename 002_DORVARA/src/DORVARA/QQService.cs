@@ -219,7 +219,7 @@ namespace DORVARA
             try
             {
                 IDictionary rankJson = (IDictionary)Json.Deserialize(data);
-                // If the data is not valid JSON, Deserialize returns null and neither callback is
+                // If the data is not valid JSON, Deserialize returns null and failCallBack is
                 // called.
                 if (rankJson != null)
                 {
@@ -265,6 +265,10 @@ namespace DORVARA
                             failCallBack("Empty rank.");
                         }
                     }
+                }
+                else if (failCallBack != null)
+                {
+                    failCallBack("decode friend rank error with data:" + data);
                 }
             }
             catch (NullReferenceException e)

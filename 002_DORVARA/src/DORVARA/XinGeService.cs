@@ -23,6 +23,10 @@ namespace DORVARA
                 {
                     WellaDex.LogWarning("com.renlaro.service.XinGeService:" + ex.ToString());
                 }
+                finally
+                {
+                    jc.Dispose();
+                }
             }
         }
 
