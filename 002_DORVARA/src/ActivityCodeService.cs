@@ -24,7 +24,7 @@ public class ActivityCodeService{
         svr.Request (Config.ServerName + "/cdkeys/availabel/query/", param, HttpRequest.GET, (response) => {
             try{
                 // A non-object or unparsable body gives null here and is reported to fail below.
-                var data = (IDictionary)Json.Deserialize (response.Text);
+                var data = Json.Deserialize (response.Text) as IDictionary;
                 if (data != null) {
                     // A missing "status" key unboxes null and throws NullReferenceException, which
                     // the catch turns into fail. A value that is not a long throws
@@ -72,7 +72,7 @@ public class ActivityCodeService{
         param.Add ("code", code);
         svr.Request (Config.ServerName + "/cdkeys/draw/", param, HttpRequest.POST, (response) => {
             try{
-                var data = (IDictionary)Json.Deserialize (response.Text);
+                var data = Json.Deserialize (response.Text) as IDictionary;
                 // A code of 0 means the code was redeemed. A null body or any other code is
                 // reported as an invalid code, without an error report.
                 if (data != null && ((long)data["code"] == 0)) {

@@ -43,15 +43,15 @@ public class MessageShare
     public static void ShareGlobalRank(float score, string beatRate)
     {
         string message = "我的精神病大军冲破" + score + "米，超越了" + beatRate + "的精神病院，成为了地球上新的奇迹。";
-        // The score is formatted with "#.##" for the link, e.g. 12.345 becomes "12.35", while the
-        // message text uses the default float format.
-        DORVARA.WeiXinService.SendMessageToCircleWithURL(message, DORVARA.Config.shareInstance.Icon, string.Empty, string.Empty, DORVARA.DORVARAUtils.MakeURLByParams(ProjectConfig.JumpShareLink, new Dictionary<string, object> { { "m", "global" }, { "metre", score.ToString("#.##") }, { "rate", beatRate } }));
+        // The score is formatted with "#.##" and a dot for the link, e.g. 12.345 becomes "12.35",
+        // while the message text uses the default float format.
+        DORVARA.WeiXinService.SendMessageToCircleWithURL(message, DORVARA.Config.shareInstance.Icon, string.Empty, string.Empty, DORVARA.DORVARAUtils.MakeURLByParams(ProjectConfig.JumpShareLink, new Dictionary<string, object> { { "m", "global" }, { "metre", score.ToString("#.##", System.Globalization.CultureInfo.InvariantCulture) }, { "rate", beatRate } }));
     }
 
     public static void ShareQQRank(float score, string beatRate)
     {
         string message = "我的精神病大军冲破" + score + "米，完败" + beatRate + "的QQ好友，不服你来打我啊！";
-        DORVARA.WeiXinService.SendMessageToCircleWithURL(message, DORVARA.Config.shareInstance.Icon, string.Empty, string.Empty, DORVARA.DORVARAUtils.MakeURLByParams(ProjectConfig.JumpShareLink, new Dictionary<string, object> { { "m", "qq" }, { "metre", score.ToString("#.##") }, { "rate", beatRate } }));
+        DORVARA.WeiXinService.SendMessageToCircleWithURL(message, DORVARA.Config.shareInstance.Icon, string.Empty, string.Empty, DORVARA.DORVARAUtils.MakeURLByParams(ProjectConfig.JumpShareLink, new Dictionary<string, object> { { "m", "qq" }, { "metre", score.ToString("#.##", System.Globalization.CultureInfo.InvariantCulture) }, { "rate", beatRate } }));
     }
 
     public static void ShareStagePassMessage(int stageId)

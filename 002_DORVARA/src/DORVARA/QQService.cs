@@ -218,9 +218,8 @@ namespace DORVARA
         {
             try
             {
-                IDictionary rankJson = (IDictionary)Json.Deserialize(data);
-                // If the data is not valid JSON, Deserialize returns null and failCallBack is
-                // called.
+                IDictionary rankJson = Json.Deserialize(data) as IDictionary;
+                // If the data is not a JSON object, rankJson is null and failCallBack is called.
                 if (rankJson != null)
                 {
                     IList items = (IList)rankJson["items"];
