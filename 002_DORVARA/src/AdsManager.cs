@@ -50,7 +50,7 @@ public class AdsManager {
 
         //ads fail receive message
         public void AdsLoadFailMessage(string adsType){
-            WellaDex.LogWarning ("ads load fail:" + adsType);
+            LogUtil.LogWarning ("ads load fail:" + adsType);
             if (AdsManager.AdsLoadFailEvent != null) {
                 AdsManager.AdsLoadFailEvent(adsType);
             }
@@ -64,7 +64,7 @@ public class AdsManager {
 
         //ads load success message
         public void AdsLoadSuccessMessage(string adsType){
-            WellaDex.LogWarning ("AdsLoadSuccessMessage:" + adsType);
+            LogUtil.LogWarning ("AdsLoadSuccessMessage:" + adsType);
             if (AdsManager.AdsLoadSuccessEvent != null) {
                 AdsManager.AdsLoadSuccessEvent(adsType);
             }
@@ -75,7 +75,7 @@ public class AdsManager {
 
         //ads be closed message
         public void AdsCloseMessage(string adsType){
-            WellaDex.LogWarning ("AdsCloseMessage:" + adsType);
+            LogUtil.LogWarning ("AdsCloseMessage:" + adsType);
             if (AdsManager.AdsCloseEvent != null) {
                 AdsManager.AdsCloseEvent (adsType);
             }
@@ -144,7 +144,7 @@ public class AdsManager {
     public static void InitAds(int showInterstitialIntervalSeconds = 0, bool useAutoPreload = false){
         if (!isInited) {
             if (Config.shareInstance.UseOfflineUniyPay){
-                WellaDex.LogWarning("UseOfflineUniyPay: close all ads at wait for read server config.");
+                LogUtil.LogWarning("UseOfflineUniyPay: close all ads at wait for read server config.");
                 // Ads stay off until the server config read by LoadChannelConfig turns them on.
                 stopAllAds = true;
             }
@@ -177,7 +177,7 @@ public class AdsManager {
 
             }
         } else {
-            WellaDex.LogError("ads manager can't init more than one times.");
+            LogUtil.LogError("ads manager can't init more than one times.");
         }
     }
 
@@ -189,7 +189,7 @@ public class AdsManager {
             }
 
         } catch (EntryPointNotFoundException ex) {
-            WellaDex.Log("error:" + ex.ToString());
+            LogUtil.Log("error:" + ex.ToString());
         }
     }
 
@@ -204,14 +204,14 @@ public class AdsManager {
                 if(channel != GOOGLE) {
                     success = jc.CallStatic<bool>("Unity_showInterstitialAd");
                 }
-                WellaDex.Log ("CallFromUnity_ShowInterstitial success");
+                LogUtil.Log ("CallFromUnity_ShowInterstitial success");
             } catch (EntryPointNotFoundException e) {
-                WellaDex.LogError ("CallFromUnity_ShowInterstitial error:" + e.ToString ());
+                LogUtil.LogError ("CallFromUnity_ShowInterstitial error:" + e.ToString ());
                 InterstitialShowed = false;
             }
         } else {
             success = false;
-            WellaDex.LogWarning("ads not inited or closed:isInited=" + isInited + " stopAllAds=" + stopAllAds);
+            LogUtil.LogWarning("ads not inited or closed:isInited=" + isInited + " stopAllAds=" + stopAllAds);
         }
         // Returns false when ads are not inited, are switched off, or when the native show call
         // reports failure.
@@ -228,18 +228,18 @@ public class AdsManager {
                     if(channel != GOOGLE) {
                         jc.CallStatic ("Unity_showBanner");
                     }
-                    WellaDex.Log ("CallFromUnity_ShowBanner");
+                    LogUtil.Log ("CallFromUnity_ShowBanner");
                 } catch (EntryPointNotFoundException e) {
-                    WellaDex.LogError ("CallFromUnity_ShowBanner error:" + e.ToString ());
+                    LogUtil.LogError ("CallFromUnity_ShowBanner error:" + e.ToString ());
                 }
                 // Marked as shown even when the native call threw, so later calls are skipped
                 // until a close.
                 bannerShowed = true;
             } else {
-                WellaDex.LogWarning ("because banner is showed,not show banner.");
+                LogUtil.LogWarning ("because banner is showed,not show banner.");
             }
         } else {
-            WellaDex.LogWarning("ads not inited or closed:isInited=" + isInited + " stopAllAds=" + stopAllAds);
+            LogUtil.LogWarning("ads not inited or closed:isInited=" + isInited + " stopAllAds=" + stopAllAds);
         }
     }
 
@@ -249,9 +249,9 @@ public class AdsManager {
                 if(channel != GOOGLE) {
                     jc.CallStatic ("Unity_showBannerWithPosition",x.ToString(), y.ToString());
                 }
-                WellaDex.Log("ShowBannerAdsWithPosition");
+                LogUtil.Log("ShowBannerAdsWithPosition");
             } catch (EntryPointNotFoundException e) {
-                WellaDex.Log ("error:" + e.ToString ());
+                LogUtil.Log ("error:" + e.ToString ());
             }
             bannerShowed = true;
         }
@@ -273,7 +273,7 @@ public class AdsManager {
                 }
                 bannerShowed = false;
             } catch (EntryPointNotFoundException e) {
-                WellaDex.Log("error:" + e.ToString());
+                LogUtil.Log("error:" + e.ToString());
             }
 
 		}
@@ -296,7 +296,7 @@ public class AdsManager {
                 }
                 bannerShowed = false;
             } catch (EntryPointNotFoundException e) {
-                WellaDex.Log ("error:" + e.ToString ());
+                LogUtil.Log ("error:" + e.ToString ());
             }
         }
     }
@@ -329,21 +329,21 @@ public class AdsManager {
                         channel = ch;
                         if(channelInfo.Contains(ch) && ((long)channelInfo[ch]) != 0)
                         {
-                            WellaDex.LogWarning ("ads server config readed: open all ads.");
+                            LogUtil.LogWarning ("ads server config readed: open all ads.");
                             stopAllAds = false;
                         }
                         else
                         {
-                            WellaDex.LogWarning ("ads server config readed: close all ads.");
+                            LogUtil.LogWarning ("ads server config readed: close all ads.");
                             stopAllAds = true;
                         }
                         reloadChannelConfig();
                     }
                 }else{
-                    WellaDex.LogError("ads server response error");
+                    LogUtil.LogError("ads server response error");
                 }
             }catch(NullReferenceException e){
-                WellaDex.LogWarning("get error data." + e.ToString());
+                LogUtil.LogWarning("get error data." + e.ToString());
                 MtaUtil.ReportError("get error data." + e.ToString());
             }
         }, (msg, ex) => {

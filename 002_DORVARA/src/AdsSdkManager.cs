@@ -66,7 +66,7 @@ public class AdsSdkManager
                 IsShowTableScreen = false;
             }
 
-			WellaDex.Log( "AD SDK NotificationCenter Observer => Close table screen " );
+			LogUtil.Log( "AD SDK NotificationCenter Observer => Close table screen " );
 		}
     }
 
@@ -104,7 +104,7 @@ public class AdsSdkManager
 	 		},
 
 			msg =>{
-			WellaDex.Log( " AD SDK - The network connection is normal ");
+			LogUtil.Log( " AD SDK - The network connection is normal ");
 			_isInitTableScreenAdFinish = false;
 			}
 		);
@@ -127,7 +127,7 @@ public class AdsSdkManager
 				InitAds( interval );
 			}
 		}, msg =>{
-			WellaDex.Log( " AD SDK - the ad in black list => " + msg );
+			LogUtil.Log( " AD SDK - the ad in black list => " + msg );
 		});
 	}
 
@@ -142,10 +142,10 @@ public class AdsSdkManager
 				adSdkPrefab.transform.GetComponent< AdShowController >();
 			showAdControll.ShowTableScreenAd();
 			IsShowTableScreen = true;
-			WellaDex.Log( "AD SDK show table screen " );
+			LogUtil.Log( "AD SDK show table screen " );
 				
 		} else{
-			WellaDex.LogWarning( "AD SDK TableScreenAd No initialization is complete, or Ad allready show, can't show the AD  " );
+			LogUtil.LogWarning( "AD SDK TableScreenAd No initialization is complete, or Ad allready show, can't show the AD  " );
 		}
 	}
 }

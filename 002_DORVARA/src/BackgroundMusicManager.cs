@@ -42,7 +42,7 @@ public class BackgroundMusicManager : MonoBehaviour {
 		if(!string.IsNullOrEmpty(bgFileName)){
 			backgroundMusicClip=Resources.Load<AudioClip>("Backgrounds/Music/"+bgFileName);
 			if(backgroundMusicClip==null){
-				DORVARA.WellaDex.LogWarning("Not found this audio clip: "+bgFileName);
+				DORVARA.LogUtil.LogWarning("Not found this audio clip: "+bgFileName);
 			}
 
 			audio.clip=backgroundMusicClip;

@@ -63,11 +63,11 @@ using DORVARA;
 
 			// A missing or empty file keeps the empty dictionary from the field initializer.
 			if (string.IsNullOrEmpty (jsonString)) {
-				WellaDex.Log ("AD SDK content is null");
+				LogUtil.Log ("AD SDK content is null");
 			} else {
 				// The file must hold a JSON object; any other content keeps the empty dictionary.
 				jsonIdict = (Json.Deserialize (jsonString) as Dictionary<string, object>) ?? jsonIdict;
-				WellaDex.Log ("AD SDK Initialize the success");
+				LogUtil.Log ("AD SDK Initialize the success");
 			}
 		}
 		/// <summary>
@@ -122,7 +122,7 @@ using DORVARA;
 				jsonIdict.Add (key, value);
 			} else {
 				jsonIdict [key] = value;
-				WellaDex.LogWarning ("AD SDK Key already exists, will cover before the value");
+				LogUtil.LogWarning ("AD SDK Key already exists, will cover before the value");
 			}
 		}
 		/// <summary>
@@ -140,7 +140,7 @@ using DORVARA;
 				return (T)jsonIdict [key];
 
 			} else {
-				WellaDex.LogWarning ("AD SDK the Key is not present, will return false");
+				LogUtil.LogWarning ("AD SDK the Key is not present, will return false");
 				// An absent key gives default(T), for example null for string.
 				return default(T);
 			}
@@ -199,7 +199,7 @@ using DORVARA;
 
 				CreateFile (filePath);
 			} catch (Exception e) { 
-				WellaDex.LogError (" AD SDK Not Fount the path , please set path . systemError : " + e.Message);
+				LogUtil.LogError (" AD SDK Not Fount the path , please set path . systemError : " + e.Message);
 				return string.Empty;
 
 			} 
@@ -256,13 +256,13 @@ using DORVARA;
 					// close the stream
 					writer.Close ();
 				}
-				WellaDex.Log (" AD SDK - Save the file successfully  ");
+				LogUtil.Log (" AD SDK - Save the file successfully  ");
 
 				
 				
 			} catch (Exception e) {
 				
-				WellaDex.LogError (" AD SDK - Save the file Failed , the path = " + filePath +
+				LogUtil.LogError (" AD SDK - Save the file Failed , the path = " + filePath +
 				"    systemError : " + e.Message);
 			}
 			
@@ -279,7 +279,7 @@ using DORVARA;
 			// Never overwrites: an existing file makes this return false, so the old image must be
 			// deleted first.
 			if (File.Exists (path)) {
-				WellaDex.LogError (" AD SDK - The file name already exists, File storage failure ");
+				LogUtil.LogError (" AD SDK - The file name already exists, File storage failure ");
 				return false;
 			}
 			try {
@@ -289,11 +289,11 @@ using DORVARA;
 					stream.Close ();
 					stream.Dispose ();
 				}
-				WellaDex.Log (" AD SDK - create the file successfully ");
+				LogUtil.Log (" AD SDK - create the file successfully ");
 				return true;
 			} catch (Exception e) {
 				
-				WellaDex.LogError (" AD SDK - Write to file failed, the path = "+path+"  systemError : " + e.Message);
+				LogUtil.LogError (" AD SDK - Write to file failed, the path = "+path+"  systemError : " + e.Message);
 				return false;
 			}
 			
@@ -310,17 +310,17 @@ using DORVARA;
 				// Delete the file
 				try {
 					File.Delete (path);
-					WellaDex.Log (" AD SDK - delete the file successfully ");
+					LogUtil.Log (" AD SDK - delete the file successfully ");
 					return true;
 				} catch (Exception e) {
-					WellaDex.LogError (" AD SDK - delete the file failed , the path = " + path+
+					LogUtil.LogError (" AD SDK - delete the file failed , the path = " + path+
 					"   systemError : " + e.Message);
 					return false;
 				}
 			} else {
 				
 				// A missing file is reported as false, not as an exception.
-				WellaDex.Log (" AD SDK - the file does not exist, Delete failed ");
+				LogUtil.Log (" AD SDK - the file does not exist, Delete failed ");
 				return false;
 			}
 			

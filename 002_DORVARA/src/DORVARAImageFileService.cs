@@ -39,20 +39,20 @@ using DORVARA.AdSDK;
 						// The result of createImgFile is not checked, so successAction runs even
 						// when a file with that name already existed and nothing was written.
 						DORVARAFile.createImgFile ( SetFilePath ( imageName), response.Data);
-						WellaDex.Log (" AD SDK - image write success ");
+						LogUtil.Log (" AD SDK - image write success ");
 						successAction (response);
 					} else {
-						WellaDex.LogWarning ("Loading Image From Remote Error!");
-						WellaDex.LogError (" AD SDK - The url to access failure, there is no image data ");
+						LogUtil.LogWarning ("Loading Image From Remote Error!");
+						LogUtil.LogError (" AD SDK - The url to access failure, there is no image data ");
 					}
 				
 				} catch (NullReferenceException e) {
-					WellaDex.LogError (" AD SDK - Picture write failure . systemError : " + e.Message);
+					LogUtil.LogError (" AD SDK - Picture write failure . systemError : " + e.Message);
 				}
 				
 			}, (string msg, Exception ex) => {
 				failAction (msg); 
-				WellaDex.LogError (" AD SDK - image write failure ");
+				LogUtil.LogError (" AD SDK - image write failure ");
 				return;
 			}, timeoutSeconds: 10); 
 		}
@@ -73,7 +73,7 @@ using DORVARA.AdSDK;
 		public static Texture2D ReadImage (string name)
 		{
 
-			WellaDex.Log (" AD SDK Load Big Ad Image name = " + name);
+			LogUtil.Log (" AD SDK Load Big Ad Image name = " + name);
 			// 500x500 is only the starting size; LoadImage resizes the texture to the decoded
 			// image. ReadAllBytes throws if the file is missing, so check imgExists first.
 			Texture2D texture2d = new Texture2D (500, 500);

@@ -55,7 +55,7 @@ public class TipPanelController : MonoBehaviour {
 		ItemInfo itemToBuy = iteminfoHashtable.Find(info =>
 		                                            info.ItemId == ItemConfigSwitchPlatform.Instance.ItemIds.ItemId5);
 		
-		WellaDex.Log("Buy Item ID: " + itemToBuy.ItemId);
+		LogUtil.Log("Buy Item ID: " + itemToBuy.ItemId);
 
 		PaymentManager.Instance.BuyItem(itemToBuy.ItemId, item =>
 		                     {
@@ -98,7 +98,7 @@ public class TipPanelController : MonoBehaviour {
 		
 		ItemInfo itemToBuy = iteminfoHashtable.Find(info =>
 		                                            info.ItemId == ItemConfigSwitchPlatform.Instance.ItemIds.ItemId5);
-		WellaDex.Log("Buy Item ID: " + itemToBuy.ItemId);
+		LogUtil.Log("Buy Item ID: " + itemToBuy.ItemId);
 
 		WindowManager.Instance.CloseLoading();
 		NGUITools.PlaySound(BuySuccesSound);

@@ -20,7 +20,7 @@ namespace DORVARA {
                       var type = Type.GetType (typeName, true);
                       _shareInstance = (ConfigInterface)Activator.CreateInstance (type);
                   } catch (TypeLoadException) {
-                      WellaDex.LogError("Can't load ProjectConfig.\n请参考JDKLib/Script/ProjectConfig.tpl实现");
+                      LogUtil.LogError("Can't load ProjectConfig.\n请参考JDKLib/Script/ProjectConfig.tpl实现");
                       Application.Quit ();
                   }
             }

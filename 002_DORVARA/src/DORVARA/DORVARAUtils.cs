@@ -34,7 +34,7 @@ namespace DORVARA
                 {
                     if (Time.realtimeSinceStartup - startTime > SCREENSHOT_TIMEOUT)
                     {
-                        WellaDex.LogError("screenshot was not written: " + path);
+                        LogUtil.LogError("screenshot was not written: " + path);
                         yield break;
                     }
                     yield return null;

@@ -165,22 +165,22 @@ namespace DORVARA{
     }
 
     public void OnServiceWillRequest(HttpService service,HttpRequest request){
-      WellaDex.Log(request.Method + " " + request.FinalUrl);
+      LogUtil.Log(request.Method + " " + request.FinalUrl);
       if(request.Paramters != null){
         var paramterJson = MiniJSON.Json.Serialize (new ArrayList (request.Paramters.Keys));
-        WellaDex.Log("params:" + paramterJson);
+        LogUtil.Log("params:" + paramterJson);
       }
     }
 
     public void OnServiceDidRequest(HttpService service, HttpRequest request){
-      WellaDex.Log("HttpLoader:" + service.HttpLoader);
+      LogUtil.Log("HttpLoader:" + service.HttpLoader);
     }
 
     public void OnServiceDidResponse(HttpService service,HttpResponse response){
-      WellaDex.Log("status: " + response.StatusCode + " body:" + response.Text);
+      LogUtil.Log("status: " + response.StatusCode + " body:" + response.Text);
     }
     public void OnServiceDidError(HttpService service,string msg,Exception ex){
-      WellaDex.LogWarning(ex);
+      LogUtil.LogWarning(ex);
     }
   }
   #endregion

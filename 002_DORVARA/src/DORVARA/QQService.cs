@@ -115,7 +115,7 @@ namespace DORVARA
                         // Only a missing native entry point is caught; any other exception from
                         // the call propagates.
                         MtaUtil.ReportError(ex.ToString());
-                        WellaDex.LogError("call share to qzone error:" + ex);
+                        LogUtil.LogError("call share to qzone error:" + ex);
                     }
                 });
             }
@@ -131,7 +131,7 @@ namespace DORVARA
                 // Builds a new delegate on each read. It reads the static request fields when it
                 // runs, not when it is created.
                 return new System.Action<string>((string userInfoJsonString) => {
-                    WellaDex.Log("====qq login info received==");
+                    LogUtil.Log("====qq login info received==");
                     // A missing "openid" or "access_token" key yields null, which is sent as-is.
                     // Input that does not parse to a JSON object throws here.
                     IDictionary userJson = (IDictionary)Json.Deserialize(userInfoJsonString);

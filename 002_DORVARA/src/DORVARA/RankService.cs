@@ -35,7 +35,7 @@ namespace DORVARA
             dict["user_id"] = userIdentifier;
             dict["rank_score"] = score;
             dict["rank_reverse"] = 0;
-            WellaDex.LogWarning("score:" + score);
+            LogUtil.LogWarning("score:" + score);
             http.Request(api, dict, "POST", delegate(HttpResponse resp)
             {
                 // A body that is not JSON parses to null and is reported with its raw text.

@@ -123,15 +123,15 @@ namespace DORVARA
                     try
                     {
                         string filename = "share_thumb.png";
-                        WellaDex.Log("BEFORE:share to screenshot to friend");
+                        LogUtil.Log("BEFORE:share to screenshot to friend");
                         AndroidJavaClass jc = new AndroidJavaClass("com.renlaro.service.TencentService");
                         jc.CallStatic("Unity_sendImageToWeiXin", image, filename, "friend");
-                        WellaDex.Log("AFTER:share to screenshot to friend");
+                        LogUtil.Log("AFTER:share to screenshot to friend");
                         MtaUtil.MtaSimpleTimerEventReport("ShareScreenToWXFriend");   
                     }
                     catch (EntryPointNotFoundException ex)
                     {
-                        WellaDex.LogError(ex);
+                        LogUtil.LogError(ex);
                         MtaErrorReport("CallFromUnity_SendScreenShotToFriend not define, error:" + ex.ToString());
                     }
                 });
@@ -147,19 +147,19 @@ namespace DORVARA
                     try
                     {
                         string filename = "share_thumb.png";
-                        WellaDex.Log("BEFORE:share to screenshot to circle");
+                        LogUtil.Log("BEFORE:share to screenshot to circle");
 
                         AndroidJavaClass jc = new AndroidJavaClass("com.renlaro.service.TencentService");
                         jc.CallStatic("Unity_sendImageToWeiXin", image, filename, "circle");
 
-                        WellaDex.Log("AFTER:share to screenshot to circle");
+                        LogUtil.Log("AFTER:share to screenshot to circle");
 
 
                         MtaUtil.MtaSimpleTimerEventReport("ShareScreenToWXCircle");
                     }
                     catch (EntryPointNotFoundException ex)
                     {
-                        WellaDex.LogError(ex);
+                        LogUtil.LogError(ex);
                         MtaErrorReport("CallFromUnity_SendScreenShotToCircle not define, error:" + ex.ToString());
                     }
                 });

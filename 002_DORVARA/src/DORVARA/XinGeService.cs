@@ -9,7 +9,7 @@ namespace DORVARA
         /// </summary>
         public static void SetTag(string tag)
         {
-            WellaDex.Log("set tag in Unity:" + tag);
+            LogUtil.Log("set tag in Unity:" + tag);
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
                 AndroidJavaClass jc = new AndroidJavaClass("com.renlaro.service.XinGeService");
@@ -21,7 +21,7 @@ namespace DORVARA
                 }
                 catch (System.Exception ex)
                 {
-                    WellaDex.LogWarning("com.renlaro.service.XinGeService:" + ex.ToString());
+                    LogUtil.LogWarning("com.renlaro.service.XinGeService:" + ex.ToString());
                 }
                 finally
                 {

@@ -45,7 +45,7 @@ namespace DORVARA.AdSDK
             // object.
             if (!_isLoadedInit) {
                 this.gameObject.SetActive (false);
-                WellaDex.LogWarning(" AD SDK - adInfo Data is not init, the hidden advertising view ");
+                LogUtil.LogWarning(" AD SDK - adInfo Data is not init, the hidden advertising view ");
             }
         }
 
@@ -62,13 +62,13 @@ namespace DORVARA.AdSDK
         public void ShowTableScreenAd(){
 
             if (_isLoadedInit) {
-                WellaDex.Log (" AD SDK table Screen is show ");
+                LogUtil.Log (" AD SDK table Screen is show ");
                 this.gameObject.SetActive (true);
                 return;
             }
 
             if (this.InitAd ()) {     
-                WellaDex.Log (" AD SDK table Screen is show ");
+                LogUtil.Log (" AD SDK table Screen is show ");
                 this.gameObject.SetActive (true);
             }
         }
@@ -96,7 +96,7 @@ namespace DORVARA.AdSDK
                 // Clears input so the same tap is not also handled by the game underneath.
                 Input.ResetInputAxes ();
                 CloseAdRefresh();
-                WellaDex.Log(" AD_SDK - close the AD ");
+                LogUtil.Log(" AD_SDK - close the AD ");
             }
 
 
@@ -116,7 +116,7 @@ namespace DORVARA.AdSDK
                     CustomTableScreenAdJump (_bigadInfo);
                 }
                 this.CloseAdRefresh ();
-                WellaDex.Log (" AD_SDK - Pop-up url and close the AD ");
+                LogUtil.Log (" AD_SDK - Pop-up url and close the AD ");
 
             }
 
@@ -128,7 +128,7 @@ namespace DORVARA.AdSDK
                 // the game; it only toggles testObject.
                 testObject.SetActive(!testObject.activeSelf);
                 Input.ResetInputAxes ();
-                WellaDex.Log(" AD_SDK - Click background ");
+                LogUtil.Log(" AD_SDK - Click background ");
 
             }
 
@@ -174,7 +174,7 @@ namespace DORVARA.AdSDK
 
                 if (_bigadInfo == null) {
                     this.gameObject.SetActive (false);
-                    WellaDex.LogWarning (" AD SDK - adInfo Data is null, the hidden advertising view ");
+                    LogUtil.LogWarning (" AD SDK - adInfo Data is null, the hidden advertising view ");
                     _isLoadedInit = false;
                     return false;
                 }
@@ -183,7 +183,7 @@ namespace DORVARA.AdSDK
                 // cached file exists.
                 if( !DORVARAImageFileService.imgExists(_bigadInfo.AdImageCacheName) ){
                     this.gameObject.SetActive (false);
-                    WellaDex.LogWarning( " AD SDK - Image is not loaded, cannot display ");
+                    LogUtil.LogWarning( " AD SDK - Image is not loaded, cannot display ");
                     _isLoadedInit = false;
                     return false;
 
@@ -241,10 +241,10 @@ namespace DORVARA.AdSDK
                 imgChangeLength = screenImgH;
                 imgOrLength = imgChangeLength / imgRatios;
 
-                WellaDex.Log("AD_SDK - ad image rate is versa = true ");
+                LogUtil.Log("AD_SDK - ad image rate is versa = true ");
             }
 
-            WellaDex.Log("AD_SDK - ad image widthScale = " + widthScale);
+            LogUtil.Log("AD_SDK - ad image widthScale = " + widthScale);
             // Both axes use one factor so the image is never stretched.
             scale.x = widthScale;
             scale.y = widthScale;

@@ -74,11 +74,11 @@ namespace  DORVARA.AdSDK
 						//更新广告图片名称
 						cache.SetKeyValue( imageCacheNameKey, HImageName );
 						cache.Synchronize();
-						WellaDex.LogWarning(" AD SDK - big Ad upgrade success, Ad_id = " + this.Identifier );
+						LogUtil.LogWarning(" AD SDK - big Ad upgrade success, Ad_id = " + this.Identifier );
 					},
 
 					msg => {
-						WellaDex.LogWarning(" AD SDK - big Ad upgrade error : " + msg );
+						LogUtil.LogWarning(" AD SDK - big Ad upgrade error : " + msg );
 				});
 			}
 			_adImageCacheName = HImageName;

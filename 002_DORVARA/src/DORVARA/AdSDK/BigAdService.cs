@@ -41,14 +41,14 @@ namespace DORVARA.AdSDK
 		{
 			string dataString = Json.Serialize (_adsSDKInfo.Parameters).ToString ();
 
-			WellaDex.Log ("dataString = " +dataString);
+			LogUtil.Log ("dataString = " +dataString);
 			// send http request 
 			if (_adsSDKInfo.EncryptKey != string.Empty) {
 				// The request body is encrypted only when a key is set; otherwise the plain JSON
 				// is sent as "data".
 				dataString = AdSdkUtil.EncryptToBase64 (dataString, _adsSDKInfo.EncryptKey);
 			}
-			WellaDex.Log ("dataString encrypt = " + dataString);
+			LogUtil.Log ("dataString encrypt = " + dataString);
 			Dictionary<string, string> parameters = new Dictionary<string, string> ();
 			parameters.Add ("data", dataString);
 			HttpService httpService = new HttpService ();
@@ -76,14 +76,14 @@ namespace DORVARA.AdSDK
 					// Must follow the list assignment, because the CurrentAdIndex setter reads
 					// BigAsInfoList.Count.
 					data.CurrentAdIndex = 0;
-					WellaDex.Log(" AD SDK initialize success ");
+					LogUtil.Log(" AD SDK initialize success ");
 					if(successAction!=null){
 						successAction(BigAdInfoList);
 					}
 				}catch ( System.Exception e){
 
 					// A malformed answer (a missing key, say) is turned into a failAction call here.
-					WellaDex.LogWarning(" AD SDK Failed to initialize  ");
+					LogUtil.LogWarning(" AD SDK Failed to initialize  ");
 					if(failAction!=null){
 						failAction (
 							" AD SDK Failed to initialize, Might fail the HTTP request. systemError : " + e.Message);
@@ -91,7 +91,7 @@ namespace DORVARA.AdSDK
 
 				}
 			}  ,(string msg ,Exception ex) => {
-				WellaDex.LogWarning(" AD SDK Failed to initialize ");
+				LogUtil.LogWarning(" AD SDK Failed to initialize ");
 				if(failAction!=null){
 					// The transport error text reaches failAction Base64-encrypted with
 					// EncryptKey, unlike the plain messages above.
@@ -134,7 +134,7 @@ namespace DORVARA.AdSDK
 		private List<BigAdInfo> CheckAdDataUpgrade (string deCryptData)
 		{
 			List<BigAdInfo> returnBigAdInfoList = new List<BigAdInfo>();
-			WellaDex.Log("deCryptData = " + deCryptData );
+			LogUtil.Log("deCryptData = " + deCryptData );
 			// Text that does not parse to a JSON array gives an empty list.
 			List<object> bigAdsDictList = Json.Deserialize (deCryptData) as List<object>;
 			if (bigAdsDictList == null) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace DORVARA
 {
-    public static	class			WellaDex
+    public static	class			LogUtil
     { 
         /// <summary>
         /// Shared threshold: messages below it are dropped.
