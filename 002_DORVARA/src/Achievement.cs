@@ -10,11 +10,11 @@ public class ComboStateAppearAchievement
     public int achieveId;
     public int targetComboState;
 
-    public ComboStateAppearAchievement(int id, int achieveid, int p0)
+    public ComboStateAppearAchievement(int id, int achieveid, int comboState)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetComboState = p0;
+        targetComboState = comboState;
 
     }
 
@@ -49,11 +49,11 @@ public class NotDieBeforeDeadlineAchievement
     public int achieveId;
     public float targetHeight;
 
-    public NotDieBeforeDeadlineAchievement(int id, int achieveid, float p0)
+    public NotDieBeforeDeadlineAchievement(int id, int achieveid, float height)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetHeight = p0;
+        targetHeight = height;
 
     }
 
@@ -90,11 +90,11 @@ public class NoComboCompleteAchievement
     public int achieveId;
     public int targetComboNum;
 
-    public NoComboCompleteAchievement(int id, int achieveid, int p0)
+    public NoComboCompleteAchievement(int id, int achieveid, int comboNum)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetComboNum = p0;
+        targetComboNum = comboNum;
 
     }
 
@@ -156,11 +156,11 @@ public class HasTargetLifeNumberAchievement
     public int achieveId;
     public int targetLifeCount;
 
-    public HasTargetLifeNumberAchievement(int id, int achieveid, int p0)
+    public HasTargetLifeNumberAchievement(int id, int achieveid, int lifeCount)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetLifeCount = p0;
+        targetLifeCount = lifeCount;
 
     }
 
@@ -188,11 +188,11 @@ public class ComboInStartAchievement
     public int achieveId;
     public int targetAnimalUsedNum;
 
-    public ComboInStartAchievement(int id, int achieveid, int p0)
+    public ComboInStartAchievement(int id, int achieveid, int animalUsedNum)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetAnimalUsedNum = p0;
+        targetAnimalUsedNum = animalUsedNum;
 
     }
 
@@ -262,12 +262,12 @@ public class TargetAnimalDeathCountAchievement
 
     }
 
-    public TargetAnimalDeathCountAchievement(int id, int achieveid, ChapterManager.AnimalSpecies p0, int p1)
+    public TargetAnimalDeathCountAchievement(int id, int achieveid, ChapterManager.AnimalSpecies species, int deathNum)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetSpecie = p0;
-        targetDeathNum = p1;
+        targetSpecie = species;
+        targetDeathNum = deathNum;
     }
 
     public void TargetAnimalDeathCountHandler(object sender, TargetAnimalDeathCountEventArgs e)
@@ -303,11 +303,11 @@ public class LastAnimalAchievement
     public int achieveId;
     public ChapterManager.AnimalSpecies targetSpecie;
 
-    public LastAnimalAchievement(int id, int achieveid, ChapterManager.AnimalSpecies p0)
+    public LastAnimalAchievement(int id, int achieveid, ChapterManager.AnimalSpecies species)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetSpecie = p0;
+        targetSpecie = species;
     }
 
     public void LastAnimalHandler(object sender, LastAnimalEventArgs e)
@@ -340,12 +340,12 @@ public class TargetAnimalUsedCountAchievement
 
     }
 
-    public TargetAnimalUsedCountAchievement(int id, int achieveid, ChapterManager.AnimalSpecies p0, int p1)
+    public TargetAnimalUsedCountAchievement(int id, int achieveid, ChapterManager.AnimalSpecies species, int usedNum)
     {
         chapterId = id;
         achieveId = achieveid;
-        targetSpecie = p0;
-        targetUsedNum = p1;
+        targetSpecie = species;
+        targetUsedNum = usedNum;
     }
 
     public void TargetAnimalUsedCountHandler(object sender, TargetAnimalUsedCountEventArgs e)

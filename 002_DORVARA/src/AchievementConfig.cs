@@ -9,13 +9,13 @@ public class AchievementConfig
     public int chapterId; 
     public List<AchievementInfo> list = new List<AchievementInfo>();
 
-    public AchievementConfig(int a0,AchievementInfo a1,AchievementInfo a2,AchievementInfo a3,AchievementInfo a4)
+    public AchievementConfig(int id,AchievementInfo achievement1,AchievementInfo achievement2,AchievementInfo achievement3,AchievementInfo achievement4)
     {
-        chapterId = a0;
-        list.Add(a1);
-        list.Add(a2);
-        list.Add(a3);
-        list.Add(a4);
+        chapterId = id;
+        list.Add(achievement1);
+        list.Add(achievement2);
+        list.Add(achievement3);
+        list.Add(achievement4);
     }
 }
 

@@ -23,18 +23,18 @@ public class ChapterInfo
     /// Argument order is id, picture, stage height, star1, message, height, star2, star3, prelude,
     /// body music. Star thresholds rise with each star.
     /// </summary>
-    public ChapterInfo(int p0, string p1, float p2, int p3, string p4, float p5, int p6, int p7, string p8, string p9)
+    public ChapterInfo(int id, string picName, float stageHeight, int star1, string message, float heightOfOerCat, int star2, int star3, string prelude, string bodyMusic)
     {
-        Id = p0;
-        PicName = p1;
-        StageHeight = p2;
-        Star1 = p3;
-        Message = p4;
-        HeightOfOerCat = p5;
-        Star2 = p6;
-        Star3 = p7;
-        Prelude = p8;
-        BodyMusic = p9;
+        Id = id;
+        PicName = picName;
+        StageHeight = stageHeight;
+        Star1 = star1;
+        Message = message;
+        HeightOfOerCat = heightOfOerCat;
+        Star2 = star2;
+        Star3 = star3;
+        Prelude = prelude;
+        BodyMusic = bodyMusic;
 
     }
 }

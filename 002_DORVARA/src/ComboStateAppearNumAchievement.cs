@@ -10,16 +10,16 @@ public class ComboStateAppearNumAchievement
 	private bool isInOneGame;
 
 	/// <summary>
-	/// p0 is the combo state to match and p1 is how many times it must appear. p2 true counts in
-	/// this instance, false uses stored progress.
+	/// comboState is the combo state to match and appearNum is how many times it must appear. inOneGame
+	/// true counts in this instance, false uses stored progress.
 	/// </summary>
-	public ComboStateAppearNumAchievement(int id, int achieveid, int p0, int p1, bool p2)
+	public ComboStateAppearNumAchievement(int id, int achieveid, int comboState, int appearNum, bool inOneGame)
 	{
 		chapterId = id;
 		achieveId = achieveid;
-		targetComboState = p0;
-		targerComboStateNum = p1;
-		isInOneGame = p2;
+		targetComboState = comboState;
+		targerComboStateNum = appearNum;
+		isInOneGame = inOneGame;
 	}
 
 	public void ComboStateAppearNumHandler(object sender, ComboStateAppearNumEventArgs  e)

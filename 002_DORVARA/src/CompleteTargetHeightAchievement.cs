@@ -8,11 +8,11 @@ public class CompleteTargetHeightAchievement
 	private int chapterId;
 	private int achieveId;
 	private float targerHeight;
-	public CompleteTargetHeightAchievement(int id, int achieveid, float p0)
+	public CompleteTargetHeightAchievement(int id, int achieveid, float height)
 	{
 		chapterId = id;
 		achieveId = achieveid;
-		targerHeight = p0;
+		targerHeight = height;
 	}
 	public void CompleteTargetHeightHandler(object sender, CompleteTargetHeightEventArgs e)
 	{
