@@ -403,19 +403,19 @@ public class ChapterManager {
     /// <summary>
     /// Register basic key for achievement
     /// </summary>
-    /// <param name="i"></param>
-    /// <param name="p">根据传过来的成就id标记成就</param>
+    /// <param name="chapterId"></param>
+    /// <param name="achievementId">根据传过来的成就id标记成就</param>
     /// <returns></returns>
-    private string GetKey(int i, int p)
+    private string GetKey(int chapterId, int achievementId)
     {
         // In endless mode the chapter argument is ignored and the key always uses prefix 0, so
         // endless and chapter achievements with the same id are stored under different keys.
         if (GlobalGameManager.Instance.IsEndlessMode)
         {
-            return "0_" + p.ToString() + "EndlessModeAchievement";
+            return "0_" + achievementId.ToString() + "EndlessModeAchievement";
         }
 
-        return i.ToString() + "_" + p.ToString() + "TravelModeAchievement";
+        return chapterId.ToString() + "_" + achievementId.ToString() + "TravelModeAchievement";
     }
 
     public void SetAchieveProcessInfo(int chapterId,int achieveId)
@@ -437,12 +437,12 @@ public class ChapterManager {
     /// <summary>
     /// Register basic key for achievement
     /// </summary>
-    /// <param name="i"></param>
-    /// <param name="p">根据传过来的进度id标记进度</param>
+    /// <param name="chapterId"></param>
+    /// <param name="achieveId">根据传过来的进度id标记进度</param>
     /// <returns></returns>
-    private string GetAchieveProcessInfoKey(int i, int p)
+    private string GetAchieveProcessInfoKey(int chapterId, int achieveId)
     {
-        return i.ToString() + "_" + p.ToString() + "AchieveProcessInfo";
+        return chapterId.ToString() + "_" + achieveId.ToString() + "AchieveProcessInfo";
     }
 
     public bool GetChapterDone(int chapterId)
@@ -461,11 +461,11 @@ public class ChapterManager {
     /// <summary>
     /// Register basic key for chapter process
     /// </summary>
-    /// <param name="i"></param>
+    /// <param name="chapterId"></param>
     /// <returns></returns>
-    private string GetChapterProcessInfoKey(int i)
+    private string GetChapterProcessInfoKey(int chapterId)
     {
-        return i.ToString() + "_ChapterProcessInfo";
+        return chapterId.ToString() + "_ChapterProcessInfo";
     }
 
     public bool isShowAchievementInfo()
@@ -473,9 +473,9 @@ public class ChapterManager {
         return ifShowAchievementInfo;
     }
 
-    public void SetShowAchievementInfo(bool p)
+    public void SetShowAchievementInfo(bool show)
     {
-        ifShowAchievementInfo = p;
+        ifShowAchievementInfo = show;
     }
 
     public bool isPlayUnlockAnimation()
@@ -486,10 +486,10 @@ public class ChapterManager {
         return un.GetBool(GetUnlockAnimationKey());
     }
 
-    public void SetPlayUnlockAnimation(bool p)
+    public void SetPlayUnlockAnimation(bool play)
     {
         UserDefaults un = DORVARA.UserDefaults.DefaultInstance();
-        un.SetBool(GetUnlockAnimationKey(), p);
+        un.SetBool(GetUnlockAnimationKey(), play);
         un.Synchronize();
 
     }
