@@ -634,14 +634,14 @@ public class Cat : MonoBehaviour
         float deltaX = tr.position.x - previousObject.transform.position.x;
 
         // A negative deltaX means the character is left of the previous one.
-        bool isLand = deltaX < 0;
+        bool isLandInLeft = deltaX < 0;
 
         // 如果球龄比上一个还低, 直接失败
         if (tr.position.y < gameModel.GetBuildingTopY())
         {
             Debug.Log("Fail Because of BUILDING TOP");
             result.score = -1;
-            result.side = isLand ? LandSide.Left : LandSide.Right;
+            result.side = isLandInLeft ? LandSide.Left : LandSide.Right;
 
             return result;
         }
@@ -656,7 +656,7 @@ public class Cat : MonoBehaviour
 
             if (isLandSuccess)
             {
-                if (isLand)
+                if (isLandInLeft)
                 {
                     // The score falls linearly from 1 at the center to 0 at ±0.6. For example,
                     // deltaX -0.3 gives 1 - 0.5 = 0.5.
@@ -679,7 +679,7 @@ public class Cat : MonoBehaviour
                 result.score = -1;
             }
 			
-            result.side = isLand ? LandSide.Left : LandSide.Right;
+            result.side = isLandInLeft ? LandSide.Left : LandSide.Right;
             return result;			
         }
 		
@@ -703,7 +703,7 @@ public class Cat : MonoBehaviour
 		
         if (isLandSuccessHorizon)
         {
-            if (isLand)
+            if (isLandInLeft)
             {
                 result.score = 1 - (deltaHorizon / -landSuccJuadgeRight);
             }
@@ -722,7 +722,7 @@ public class Cat : MonoBehaviour
             result.score = -1;
         }
 
-        result.side = isLand ? LandSide.Left : LandSide.Right;
+        result.side = isLandInLeft ? LandSide.Left : LandSide.Right;
         return result;
     }
     #endregion

@@ -21,7 +21,7 @@ using DORVARA.AdSDK;
 		/// <summary>
 		/// Images are stored in the same directory as the cache JSON file.
 		/// </summary>
-		private static string SetFilePath (string fileName)
+		private static string GetFilePath (string fileName)
 		{
 			return System.IO.Path.Combine (AdSdkUtil.CacheFilePath, fileName);
 		}
@@ -38,7 +38,7 @@ using DORVARA.AdSDK;
 					if (response.Data != null) {
 						// The result of createImgFile is not checked, so successAction runs even
 						// when a file with that name already existed and nothing was written.
-						DORVARAFile.createImgFile ( SetFilePath ( imageName), response.Data);
+						DORVARAFile.createImgFile ( GetFilePath ( imageName), response.Data);
 						LogUtil.Log (" AD SDK - image write success ");
 						successAction (response);
 					} else {
@@ -63,7 +63,7 @@ using DORVARA.AdSDK;
 		/// <param name="imageName">Image name.</param>
 		public static void DeleteAdImage (string imageName)
 		{ 
-			DORVARAFile.deleteImgFile (SetFilePath (imageName));
+			DORVARAFile.deleteImgFile (GetFilePath (imageName));
 		}
 		/// <summary>
 		/// Reads the image.
@@ -77,14 +77,14 @@ using DORVARA.AdSDK;
 			// 500x500 is only the starting size; LoadImage resizes the texture to the decoded
 			// image. ReadAllBytes throws if the file is missing, so check imgExists first.
 			Texture2D texture2d = new Texture2D (500, 500);
-			var filePath = SetFilePath (name);
+			var filePath = GetFilePath (name);
 			byte[] readBinary = System.IO.File.ReadAllBytes (filePath);
 			texture2d.LoadImage (readBinary);
 			return texture2d;
 		}
 		public static bool imgExists (string fileName)
 		{
-			var filePath = SetFilePath (fileName);
+			var filePath = GetFilePath (fileName);
 			return DORVARAFile.FileExists (filePath);
 		}
 	

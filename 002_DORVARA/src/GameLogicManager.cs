@@ -405,10 +405,10 @@ public class GameLogicManager : MonoBehaviour {
 		ResumeGame();
 
         // show the guide panel if is start for the first time.
-        bool showGuilde = GlobalGameManager.Instance.isGuide;
+        bool isGuideFinished = GlobalGameManager.Instance.isGuide;
         // isGuide false means the tutorial has not been finished; the first guide makes the
         // producer pause at the next swing.
-        if (!showGuilde) {
+        if (!isGuideFinished) {
 
             newGuidePanelController.ShowGuide(0, delegate {
                 ProducerSwinger pSwinger = catProducer.gameObject.GetComponent<ProducerSwinger>();
@@ -490,12 +490,12 @@ public class GameLogicManager : MonoBehaviour {
 			}
 
 
-            bool showGuilde = GlobalGameManager.Instance.isGuide;
+            bool isGuideFinished = GlobalGameManager.Instance.isGuide;
 
 			
 			// A jump needs: tutorial done, tower not wobbling or animating, button held, at least
 			// minJumpInterval since the last jump, a cat ready and the previous cat landed.
-			bool IsOkToTab = showGuilde && CanProduceNewCat() && Input.GetButton("Fire1") && (Time.time - lastJumpTime) > minJumpInterval && catProducer.IsCatPreparedToJump() && this.IsLastJumpFinished;
+			bool IsOkToTab = isGuideFinished && CanProduceNewCat() && Input.GetButton("Fire1") && (Time.time - lastJumpTime) > minJumpInterval && catProducer.IsCatPreparedToJump() && this.IsLastJumpFinished;
 
 			// input control
 
@@ -1041,8 +1041,8 @@ public class GameLogicManager : MonoBehaviour {
 
         bonusPanelController.CloseBonus(delegate {
            
-            bool showGuilde = GlobalGameManager.Instance.isGuide;
-            if (!showGuilde) {
+            bool isGuideFinished = GlobalGameManager.Instance.isGuide;
+            if (!isGuideFinished) {
                 newGuidePanelController.ShowGuide(4, delegate {
                     GlobalGameManager.Instance.isGuide = true;
 				});

@@ -21,10 +21,10 @@ public class ParticleAnimator : MonoBehaviour
     }
     private void Update()
     {
-        var currentTime = Time.realtimeSinceStartup - (float)lastTime;
+        var elapsed = Time.realtimeSinceStartup - (float)lastTime;
         // This advances child systems too and continues from the current state instead of
         // restarting, so the effect keeps moving by real seconds while Time.timeScale is zero.
-        particle.Simulate(currentTime, true, false);
+        particle.Simulate(elapsed, true, false);
         lastTime = Time.realtimeSinceStartup;
     }
 }

@@ -25,10 +25,7 @@ public class PingPongRotate : MonoBehaviour
 	{
 		// Cos starts at 1, so on the first frame the angle jumps straight to maxSwingAngle degrees
 		// about z.
-		var f = Mathf.Cos(totalFac);
-		var count = f * maxSwingAngle;
-		
-		SetSwingAngle(count);
+		SetSwingAngle(Mathf.Cos(totalFac) * maxSwingAngle);
 		totalFac += Time.deltaTime * swingSpeed;
 		
 		if(totalFac > Mathf.PI * 2)

@@ -10,10 +10,10 @@ public class SimpleCatsWobbleController: CatsWobbleController {
 
   private const float CAT_HEIGHT = 0.7f;
   /// <summary>
-  /// Despite the name this is 2/PI, which scales Atan's 0..PI/2 range onto 0..1, so every Atan
+  /// 2/PI, which scales Atan's 0..PI/2 range onto 0..1, so every Atan
   /// curve below saturates at its max value.
   /// </summary>
-  private const float PI_DIVIDE_BY_2 = 2/Mathf.PI;
+  private const float TWO_DIVIDE_BY_PI = 2/Mathf.PI;
   private const float PI_X_2 = 2 * Mathf.PI;
 
   private int catsCount;
@@ -175,22 +175,22 @@ public class SimpleCatsWobbleController: CatsWobbleController {
   private float GetCurrentWobbleSpeed(float recentDeltaX) {
     // Example: recentDeltaX 0 and 5 cats gives atan(1.2)*2/PI ≈ 0.56, times 2.18 ≈ 1.22 radians
     // per second.
-    float speed = Mathf.Atan(Mathf.Abs(recentDeltaX) * sf1 + catsCount*sf2)*PI_DIVIDE_BY_2 * maxTowerSpeed;
+    float speed = Mathf.Atan(Mathf.Abs(recentDeltaX) * sf1 + catsCount*sf2)*TWO_DIVIDE_BY_PI * maxTowerSpeed;
     return speed;
   }
 
   private float GetCurrentWobbleAmplitude(float deltaX) {
-    float amplitude = Mathf.Atan(Mathf.Abs(deltaX) * af1) * PI_DIVIDE_BY_2 * GetMaxTowerWobbleAmplitude();
+    float amplitude = Mathf.Atan(Mathf.Abs(deltaX) * af1) * TWO_DIVIDE_BY_PI * GetMaxTowerWobbleAmplitude();
     return amplitude;
   }
 
   private float GetMaxCatLocalRotation(float deltaXAdd, float rotateFactor) {
-    float maxCatAmplitude = rotateFactor * Mathf.Atan(GameLogicManager.Instance.LandedCatCount*deltaXAdd*cf1)*PI_DIVIDE_BY_2*this.maxCatAmplitude;
+    float maxCatAmplitude = rotateFactor * Mathf.Atan(GameLogicManager.Instance.LandedCatCount*deltaXAdd*cf1)*TWO_DIVIDE_BY_PI*this.maxCatAmplitude;
     return maxCatAmplitude;
   }
 
   private float GetMaxTowerWobbleAmplitude() {
-    float rotationAmplitude = Mathf.Atan(latestFiveAbsDeltaX * af3) * PI_DIVIDE_BY_2 * maxAmplitudeWidth;
+    float rotationAmplitude = Mathf.Atan(latestFiveAbsDeltaX * af3) * TWO_DIVIDE_BY_PI * maxAmplitudeWidth;
     // Converts the width into degrees of arc at the last cat's height (57.29578 is degrees per
     // radian), then clamps it.
     float offsetX = rotationAmplitude/(2*Mathf.PI*GameLogicManager.Instance.GetLastJumpedCatHeight()) * 57.29578f;

@@ -96,11 +96,11 @@ public class TweenAnimationManager
     /// <summary>
     /// Appends without removing duplicates, so a tweener added twice is reset and played twice.
     /// </summary>
-    public void AddTween( UITweener[] tweenScales)
+    public void AddTween( UITweener[] tweeners)
     {
         
-        if (tweenScales.Length > 0) {
-            foreach (UITweener ut in tweenScales) {
+        if (tweeners.Length > 0) {
+            foreach (UITweener ut in tweeners) {
                 TweenList.Add(ut);
             }
         }
