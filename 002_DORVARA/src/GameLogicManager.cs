@@ -571,11 +571,11 @@ public class GameLogicManager : MonoBehaviour {
 
 		this.IsLastJumpFinished = true;
 
-		var data = aNotification.data as Hashtable;
+		var data = aNotification.data;
         Cat.CatType catType = (Cat.CatType)(int)data["cat_type"];
 
 		achievementParams.currentCatType = catType;
-		this.achievementParams.IncreaseUsedAnimal ((Cat.CatType)catType);
+		this.achievementParams.IncreaseUsedAnimal (catType);
 
 		if (data != null && data.ContainsKey("height") ) {
 			// if land right.
@@ -711,7 +711,7 @@ public class GameLogicManager : MonoBehaviour {
                 comboPanelController.CancelCombo();
             }
 			
-		 	this.achievementParams.IncreaseDeadAnimal ((Cat.CatType)catType);
+		 	this.achievementParams.IncreaseDeadAnimal (catType);
 			
 			this.achievementDetector.CheckOnLandFail (this.achievementParams);
 
@@ -937,7 +937,7 @@ public class GameLogicManager : MonoBehaviour {
 		string rankName = ProjectConfig.RankName();
         GlobalGameManager ggm = GlobalGameManager.Instance;
         string nickName = ggm.UUID;
-        float highScore = (float)score;
+        float highScore = score;
         new DORVARA.RankService().RequestRank(nickName, highScore, regKey, rankName, successAction, failAction);    
     }
 

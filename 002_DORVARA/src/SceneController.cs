@@ -95,7 +95,7 @@ public class SceneController : MonoBehaviour {
 	
 		if(CatList.Count > 1){
 			for(var i = 1; i < CatList.Count; ++i){
-				GameObject cat = (GameObject)CatList[i];
+				GameObject cat = CatList[i];
 				RotateCat(cat);
 			}
 		}
@@ -155,7 +155,7 @@ public class SceneController : MonoBehaviour {
 		if(CatList.Count >= Threshold){
 			for(var i = 0; i < CatList.Count - 1; i++){
 				if(i==0){
-					GameObject gameObjectDestory = (GameObject)CatList[i];
+					GameObject gameObjectDestory = CatList[i];
 					Destroy(gameObjectDestory);
 					CatList[i] = CatList[i+1];
 				}else{
@@ -171,7 +171,7 @@ public class SceneController : MonoBehaviour {
 
 		// The window shift changes index 0, so the pivot for all rotation is read again here after
 		// every landing.
-		baseCat = (GameObject)CatList[0];
+		baseCat = CatList[0];
 		// With more than two pieces the new one copies the tilt of the piece below it, so it joins
 		// the sway already in progress.
 		if(CatList.Count > 2){

@@ -93,7 +93,7 @@ public class StarsGenerator : MonoBehaviour
                     // Stars.
                     int index = Random.Range(0, Stars.Length);
 
-                    GameObject star = (GameObject)Instantiate(Stars[index]) as GameObject;
+                    GameObject star = (GameObject)Instantiate(Stars[index]);
                     star.transform.position = locations[i];
                 }
                 else

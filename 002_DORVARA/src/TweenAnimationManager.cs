@@ -50,8 +50,7 @@ public class TweenAnimationManager
     {
         if (tweeners.Count > 0) {
             
-            foreach (UnityEngine.Object aObject in tweeners) {
-                UITweener t = aObject as UITweener;
+            foreach (UITweener t in tweeners) {
                 t.ResetToBeginning();
             }
         } else {
@@ -63,8 +62,7 @@ public class TweenAnimationManager
     {
         if (tweeners.Count > 0) {
             
-            foreach (UnityEngine.Object aObject in tweeners) {
-                UITweener t = aObject as UITweener;
+            foreach (UITweener t in tweeners) {
                 t.PlayForward();
             }
 

@@ -91,7 +91,7 @@ namespace DORVARA.AdSDK
             GUI.depth = 0;
 
             //make a close button   广告叉叉按钮
-            if (GUI.Button(new Rect((float)offSetX, (float)offSetY, 80, 80), buttonImg, GUIStyle.none))
+            if (GUI.Button(new Rect(offSetX, offSetY, 80, 80), buttonImg, GUIStyle.none))
             {
                 // Clears input so the same tap is not also handled by the game underneath.
                 Input.ResetInputAxes ();
