@@ -206,8 +206,7 @@ public class BackgroundManagerController : MonoBehaviour {
 		if(index==-1){
 			string bgName="InfiniteBackground";
 			GameObject bg = Resources.Load<GameObject>("Backgrounds/"+ bgName);
-			GameObject go = (GameObject) Instantiate( bg );				
-			return go;
+			return (GameObject) Instantiate( bg );
 		}
 
 		string bgFileName=bgNames[index];
@@ -217,7 +216,6 @@ public class BackgroundManagerController : MonoBehaviour {
 			bgFileName=bgNames[0];
 		}
 		GameObject background = Resources.Load<GameObject>("Backgrounds/TravelMode/"+ bgFileName);
-		GameObject bgObject = (GameObject) Instantiate( background );				
-		return bgObject;
+		return (GameObject) Instantiate( background );
 	}
 }

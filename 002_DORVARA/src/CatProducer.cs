@@ -158,8 +158,7 @@ public class CatProducer : MonoBehaviour
 
     public Cat GetCurrentCat()
     {
-        Cat catController = currentCatObj.GetComponent<Cat>();
-        return catController;
+        return currentCatObj.GetComponent<Cat>();
     }
 
     // editor functions

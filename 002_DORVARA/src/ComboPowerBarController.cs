@@ -285,14 +285,12 @@ public class ComboPowerBarController : MonoBehaviour {
 
   private float GetBonusTime(float power) {
     int powerLevel = GetCurrentPowerLevel(power);
-    float time = powerBonusTime[powerLevel];
-    return time;
+    return powerBonusTime[powerLevel];
   }
 
   public int GetBonusScore(float power) {
     // Example: 10000 power gives 2500 points.
-    int score = Mathf.FloorToInt(power / 4);
-    return score;
+    return Mathf.FloorToInt(power / 4);
   }
 
   public void ResetPower() {

@@ -106,8 +106,7 @@ using DORVARA;
 		private void save ()
 		{
 			// Writes the whole dictionary, replacing the file contents.
-			string json = Json.Serialize (jsonIdict);
-			DORVARAFile.saveFile (filePath, json);
+			DORVARAFile.saveFile (filePath, Json.Serialize (jsonIdict));
 		}
 		/// <summary>
 		/// Sets the key value.
@@ -284,8 +283,7 @@ using DORVARA;
 			}
 			try {
 				using (FileStream stream = File.Create (path)) {
-					int length = content.Length;
-					stream.Write (content, 0, length);
+					stream.Write (content, 0, content.Length);
 					stream.Close ();
 					stream.Dispose ();
 				}

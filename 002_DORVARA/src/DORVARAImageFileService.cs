@@ -77,15 +77,13 @@ using DORVARA.AdSDK;
 			// 500x500 is only the starting size; LoadImage resizes the texture to the decoded
 			// image. ReadAllBytes throws if the file is missing, so check imgExists first.
 			Texture2D texture2d = new Texture2D (500, 500);
-			var filePath = GetFilePath (name);
-			byte[] readBinary = System.IO.File.ReadAllBytes (filePath);
+			byte[] readBinary = System.IO.File.ReadAllBytes (GetFilePath (name));
 			texture2d.LoadImage (readBinary);
 			return texture2d;
 		}
 		public static bool imgExists (string fileName)
 		{
-			var filePath = GetFilePath (fileName);
-			return DORVARAFile.FileExists (filePath);
+			return DORVARAFile.FileExists (GetFilePath (fileName));
 		}
 	
 	}

@@ -256,8 +256,7 @@ public class GameLogicManager : MonoBehaviour {
 
 	private bool IncreaseHeight(float height) {
 		scoreController.IncreaseHeight(height);
-		bool isHeightCompleted = scoreController.isHeightCompleted();
-		return isHeightCompleted;
+		return scoreController.isHeightCompleted();
 	}
 
 	private float GetCameraTargetY() {
@@ -891,8 +890,7 @@ public class GameLogicManager : MonoBehaviour {
 	
 	private int GetEndlessModeBestRecord() {
 		GlobalGameManager ggm = GlobalGameManager.Instance;
-        long bestScore = ggm.GetHighestScore();
-        return (int)bestScore;
+        return (int)ggm.GetHighestScore();
 	}
 	
 	private float GetEndlessModeBestHeight() {

@@ -73,8 +73,7 @@ public class GlobalGameManager : MonoBehaviour
         get {
             // Reads straight from the preference store on every access rather than from a cached
             // field.
-            bool temp = UserDefault.GetBool(KEY_GUIDE_STEP);
-            return temp;
+            return UserDefault.GetBool(KEY_GUIDE_STEP);
         }
         set { 
             UserDefault.SetBool(KEY_GUIDE_STEP, value);
@@ -567,8 +566,7 @@ public class GlobalGameManager : MonoBehaviour
         {
             ChapterManager.GetInstance().SetPlayUnlockAnimation(true);
             ObscuredUserDefaults ObscuredUserDefault = ObscuredUserDefaults.Instance;
-            int temp = GetFinishedChapterNum() + 1;
-            ObscuredUserDefault.SetInt(CURRENT_FINISHEDCHPATER_KEY, temp);
+            ObscuredUserDefault.SetInt(CURRENT_FINISHEDCHPATER_KEY, GetFinishedChapterNum() + 1);
             ObscuredUserDefault.Synchronize();
         }
 
@@ -709,8 +707,7 @@ public class GlobalGameManager : MonoBehaviour
 		GameObject prefab = Resources.Load(path) as GameObject;
 
 		// create item gameobject
-		GameObject prefabInstance = NGUITools.AddChild(parent, prefab);
-		return prefabInstance;
+		return NGUITools.AddChild(parent, prefab);
 	}
 
     public GameObject AddChild( GameObject parent , GameObject child )

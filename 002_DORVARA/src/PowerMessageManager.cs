@@ -107,8 +107,7 @@ public class PowerMessageManager : MonoBehaviour
 		long passTime = prevCountPowerTime - prevPowerTime;
 		if (passTime < 0)
 			return 0;
-		long reaminTime = _powerInterval - passTime;
-		return reaminTime;
+		return _powerInterval - passTime;
 	}
 
 	public void UpdatePowerInfo ()

@@ -20,8 +20,7 @@ public class QQCallbackManager : MonoBehaviour
         {
             if (instance == null)
             {
-                var obj = NativeCodeExternalObject.GameObject;
-                instance = NGUITools.AddMissingComponent<QQCallbackManager>(obj);
+                instance = NGUITools.AddMissingComponent<QQCallbackManager>(NativeCodeExternalObject.GameObject);
             }
             return instance;
         }

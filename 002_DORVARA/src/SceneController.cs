@@ -95,8 +95,7 @@ public class SceneController : MonoBehaviour {
 	
 		if(CatList.Count > 1){
 			for(var i = 1; i < CatList.Count; ++i){
-				GameObject cat = CatList[i];
-				RotateCat(cat);
+				RotateCat(CatList[i]);
 			}
 		}
 
@@ -155,8 +154,7 @@ public class SceneController : MonoBehaviour {
 		if(CatList.Count >= Threshold){
 			for(var i = 0; i < CatList.Count - 1; i++){
 				if(i==0){
-					GameObject gameObjectDestory = CatList[i];
-					Destroy(gameObjectDestory);
+					Destroy(CatList[i]);
 					CatList[i] = CatList[i+1];
 				}else{
 					CatList[i] = CatList[i+1];
@@ -232,8 +230,7 @@ public class SceneController : MonoBehaviour {
 	float CalculateRationFactor(){
 		float x1 = baseCat.transform.position.x;
 		float x2 = lastCat.transform.position.x;
-		float rotationFactor = Mathf.Abs((x2 - x1)/(baseCat.transform.lossyScale.x / 2));
-		return rotationFactor;
+		return Mathf.Abs((x2 - x1)/(baseCat.transform.lossyScale.x / 2));
 	}
 
 	void adjustCameraPosition(){

@@ -175,18 +175,15 @@ public class SimpleCatsWobbleController: CatsWobbleController {
   private float GetCurrentWobbleSpeed(float recentDeltaX) {
     // Example: recentDeltaX 0 and 5 cats gives atan(1.2)*2/PI ≈ 0.56, times 2.18 ≈ 1.22 radians
     // per second.
-    float speed = Mathf.Atan(Mathf.Abs(recentDeltaX) * sf1 + catsCount*sf2)*TWO_DIVIDE_BY_PI * maxTowerSpeed;
-    return speed;
+    return Mathf.Atan(Mathf.Abs(recentDeltaX) * sf1 + catsCount*sf2)*TWO_DIVIDE_BY_PI * maxTowerSpeed;
   }
 
   private float GetCurrentWobbleAmplitude(float deltaX) {
-    float amplitude = Mathf.Atan(Mathf.Abs(deltaX) * af1) * TWO_DIVIDE_BY_PI * GetMaxTowerWobbleAmplitude();
-    return amplitude;
+    return Mathf.Atan(Mathf.Abs(deltaX) * af1) * TWO_DIVIDE_BY_PI * GetMaxTowerWobbleAmplitude();
   }
 
   private float GetMaxCatLocalRotation(float deltaXAdd, float rotateFactor) {
-    float maxCatAmplitude = rotateFactor * Mathf.Atan(GameLogicManager.Instance.LandedCatCount*deltaXAdd*cf1)*TWO_DIVIDE_BY_PI*this.maxCatAmplitude;
-    return maxCatAmplitude;
+    return rotateFactor * Mathf.Atan(GameLogicManager.Instance.LandedCatCount*deltaXAdd*cf1)*TWO_DIVIDE_BY_PI*this.maxCatAmplitude;
   }
 
   private float GetMaxTowerWobbleAmplitude() {

@@ -18,8 +18,7 @@ public class WeiXinCallbackManager : MonoBehaviour
         {
             if (instance == null)
             {
-                var obj = NativeCodeExternalObject.GameObject;
-                instance = NGUITools.AddMissingComponent<WeiXinCallbackManager>(obj);
+                instance = NGUITools.AddMissingComponent<WeiXinCallbackManager>(NativeCodeExternalObject.GameObject);
             }
             return instance;
         }

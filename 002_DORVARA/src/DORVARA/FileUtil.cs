@@ -8,8 +8,7 @@ namespace DORVARA {
       // Throws if the file is missing. The using block disposes the reader and its stream even on
       // error.
       using (StreamReader sr = new StreamReader (new FileStream (filePath, FileMode.Open, FileAccess.Read))) {
-        string text = sr.ReadToEnd ();
-        return text;
+        return sr.ReadToEnd ();
       }
     }
 

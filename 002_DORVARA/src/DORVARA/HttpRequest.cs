@@ -23,8 +23,7 @@ namespace DORVARA{
             // this with a null Method throws.
             if (paramters != null && method.ToUpper().Equals (HttpRequest.GET)) {
                 var str = escapeUrlParams(paramters);
-                var furl = url + "?" + str;
-                return furl;
+                return url + "?" + str;
               }
               return url;
           }

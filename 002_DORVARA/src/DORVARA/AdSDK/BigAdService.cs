@@ -122,8 +122,7 @@ namespace DORVARA.AdSDK
 		{
 			DORVARACache cache = DORVARACache.CreateCache;
 			string deCryptData =  cache.GetKeyValue<string>(KEY_BIG_DATA);
-			List<BigAdInfo> returnBigAdInfoList  =  CheckAdDataUpgrade(deCryptData);
-			return returnBigAdInfoList;
+			return CheckAdDataUpgrade(deCryptData);
 		}
 
 		/// <summary>
