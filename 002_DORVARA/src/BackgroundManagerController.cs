@@ -51,7 +51,7 @@ public class BackgroundManagerController : MonoBehaviour {
 		}
 		this.level=gameLevel;
 		this.background=LoadBackground(gameLevel);
-		if(level!=0){
+		if(level!=GlobalDefine.ENDLESS_MODE_CHAPTER_ID){
 			this.maxGameHeight=maxHeight;
 			this.originalDistance=background.transform.position.y-cameraOriginalY;
 			this.currentDistance=originalDistance;
@@ -67,7 +67,7 @@ public class BackgroundManagerController : MonoBehaviour {
 
 	public void UpdateBackgroundPosition(float currentHeight,float cameraMoveTarget,float cameraMoveSpeed){
 
-		if(this.hasInit&&level!=0){
+		if(this.hasInit&&level!=GlobalDefine.ENDLESS_MODE_CHAPTER_ID){
 			// If maxGameHeight is zero this division gives Infinity or NaN; Infinity is clamped to
 			// 1, while NaN fails the comparison below.
 			float percentage=currentHeight/maxGameHeight;

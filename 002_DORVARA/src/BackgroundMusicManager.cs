@@ -69,7 +69,7 @@ public class BackgroundMusicManager : MonoBehaviour {
 
 	private string[] GetBackgroundMusics(int gameLevel){
 		string[] bgNames=new string[2];//0:prelude 1:body
-		if(gameLevel==0){
+		if(gameLevel==GlobalDefine.ENDLESS_MODE_CHAPTER_ID){
 			bgNames[0]="Endless";
 			bgNames[1]="Endless";
 		}else{

@@ -292,7 +292,7 @@ public class ChapterManager {
         GetInstance().CleanAchieveInfo();
         // Endless mode uses chapter id 0, which is also the config id it loads and the prefix
         // GetKey uses for its keys.
-        GlobalGameManager.Instance.CurrentChapterId = 0;
+        GlobalGameManager.Instance.CurrentChapterId = GlobalDefine.ENDLESS_MODE_CHAPTER_ID;
         this.RegisterAchievementEventByChapter(AchievementManager.GetInstance().GetConfigByID(GlobalGameManager.Instance.CurrentChapterId));
     }
 

@@ -387,8 +387,8 @@ public class GameLogicManager : MonoBehaviour {
         if (GlobalGameManager.Instance.IsEndlessMode) {
             // -1 as the maximum height marks endless mode, which has no chapter height goal.
             scoreController.InitWithMaxHeight(-1);
-            backgroundController.InitBackgroundManager(0, 0);
-            this.backgroundMusicManager.InitBackgroundMusic(0);   
+            backgroundController.InitBackgroundManager(GlobalDefine.ENDLESS_MODE_CHAPTER_ID, 0);
+            this.backgroundMusicManager.InitBackgroundMusic(GlobalDefine.ENDLESS_MODE_CHAPTER_ID);   
         } else {
 			// Chapter mode only: currentChapterInfo is filled here and is null in endless mode, so
 			// later chapter-only code must not run there.
@@ -1041,7 +1041,7 @@ public class GameLogicManager : MonoBehaviour {
            
             bool isGuideFinished = GlobalGameManager.Instance.isGuide;
             if (!isGuideFinished) {
-                newGuidePanelController.ShowGuide(4, delegate {
+                newGuidePanelController.ShowGuide(NewGuidePanelController.GOOD_LUCK_PAGE_INDEX, delegate {
                     GlobalGameManager.Instance.isGuide = true;
 				});
             } 

@@ -26,7 +26,7 @@ public class SceneController : MonoBehaviour {
 
 	void TestOnEndlessEndPanel(){
 		GlobalGameManager ggm = GlobalGameManager.Instance;
-		ggm.CurrentChapterId = 0;
+		ggm.CurrentChapterId = GlobalDefine.ENDLESS_MODE_CHAPTER_ID;
 		MissionRecord mr = new MissionRecord();
 		mr.CurrentRecord = 1000;
 		mr.BestRecord = 1000;

@@ -190,7 +190,7 @@ public class SimpleCatsWobbleController: CatsWobbleController {
     float rotationAmplitude = Mathf.Atan(latestFiveAbsDeltaX * af3) * TWO_DIVIDE_BY_PI * maxAmplitudeWidth;
     // Converts the width into degrees of arc at the last cat's height (57.29578 is degrees per
     // radian), then clamps it.
-    float offsetX = rotationAmplitude/(2*Mathf.PI*GameLogicManager.Instance.GetLastJumpedCatHeight()) * 57.29578f;
+    float offsetX = rotationAmplitude/(PI_X_2*GameLogicManager.Instance.GetLastJumpedCatHeight()) * 57.29578f;
     if(offsetX > maxWobbleAmplitude) {
       offsetX = maxWobbleAmplitude;
     }
