@@ -10,8 +10,8 @@ public class ComboStateAppearNumAchievement
 	private bool isInOneGame;
 
 	/// <summary>
-	/// comboState is the combo state to match and appearNum is how many times it must appear. inOneGame
-	/// true counts in this instance, false uses stored progress.
+	/// comboState is the combo state to match and appearNum is how many times it must appear.
+	/// inOneGame true counts in this instance, false uses stored progress.
 	/// </summary>
 	public ComboStateAppearNumAchievement(int id, int achieveid, int comboState, int appearNum, bool inOneGame)
 	{
