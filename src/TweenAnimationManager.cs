@@ -44,7 +44,7 @@ public class TweenAnimationManager
     }
 
     /// <summary>
-    /// Elements are assumed to be UITweener; a null entry would fail at ResetToBeginning.
+    /// A null entry would fail at ResetToBeginning.
     /// </summary>
     public static void ResetAnimation( List<UITweener> tweeners)
     {
